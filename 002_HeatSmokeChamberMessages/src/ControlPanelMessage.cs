@@ -1,0 +1,7 @@
+namespace HeatSmokeChamber.Messages
+{
+    public class ControlPanelMessage
+    {
+        public bool Vent { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace HeatSmokeChamber.Messages
+{
+    public class MedicalRoomMessage
+    {
+        // no data
+    }
+}

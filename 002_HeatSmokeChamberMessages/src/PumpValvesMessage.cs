@@ -1,0 +1,7 @@
+namespace HeatSmokeChamber.Messages
+{
+    public class PumpValvesMessage
+    {
+        public bool[] Valves { get; set; }
+    }
+}

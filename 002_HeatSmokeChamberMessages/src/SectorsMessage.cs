@@ -1,0 +1,7 @@
+namespace HeatSmokeChamber.Messages
+{
+    public class SectorsMessage
+    {
+        public bool[] Sectors { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace HeatSmokeChamber.Messages
+{
+    public class СontrolRoomMessage
+    {
+        public bool СontrolVentIn { get; set; }
+    }
+}

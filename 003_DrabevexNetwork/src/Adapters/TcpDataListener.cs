@@ -1,0 +1,108 @@
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using System.Threading.Tasks;
+using Drabevex.Network.Infrastructure;
+
+namespace Drabevex.Network.Adapters
+{
+    /// <summary>
+    /// Accepts any number of TCP clients on one port, raises OnDataRecieve for data from each, and
+    /// broadcasts Send to all of them.
+    /// </summary>
+    public class TcpDataListener :ITcpDataListener ,IDisposable
+    {
+        private readonly TcpListener tcpListener;
+        private CancellationTokenSource tokenSource;
+        /// <summary>
+        /// Maps each accepted socket to its own token, so a single client's receive loop can be
+        /// stopped alone.
+        /// </summary>
+        private readonly Dictionary<Socket, CancellationTokenSource> dictionary = new Dictionary<Socket, CancellationTokenSource>();
+
+        public TcpDataListener(int port)
+        {
+            tcpListener = new TcpListener(IPAddress.Any,port);
+        }
+
+        public event Action<byte[]> OnDataRecieve;
+        public void Start()
+        {
+            tokenSource = new CancellationTokenSource();
+            tcpListener.Start();
+            Task.Run(() =>
+            {
+                // AcceptSocket blocks, so cancelling only ends this loop after the next client
+                // connects.
+                while (!tokenSource.IsCancellationRequested)
+                {
+                    var newSocket = tcpListener.AcceptSocket();
+                    var token = new CancellationTokenSource();
+                    dictionary.Add(newSocket,token);
+                    Task.Run(() =>
+                    {
+                        Recieve(newSocket,token);
+                    }, token.Token);
+                }
+            });
+        }
+
+        public void Send(byte[] bytes)
+        {
+            // Iterates over a copy of the keys, because failed clients are removed from the
+            // dictionary inside this loop.
+            var clients = new List<Socket>(dictionary.Keys);
+            foreach (var client in clients)
+            {
+                try
+                {
+                    client?.Send(bytes);
+                }
+                catch (SocketException e)
+                {
+                    Console.Error.WriteLine(e.Message);
+                    // Only sockets that report themselves disconnected are dropped; other send
+                    // errors are just logged.
+                    if (client != null && (!client.Connected))
+                    {
+                        dictionary[client].Cancel();
+                        client.Close();
+                        dictionary.Remove(client);
+                    }
+                }
+            }
+        }
+
+        public void Recieve(Socket socketClient, CancellationTokenSource token)
+        {
+            while (!token.IsCancellationRequested)
+            {
+                if(socketClient == null) return;
+                if (socketClient.Available > 0)
+                {
+                    // Sizes the buffer to the bytes already waiting, so Receive returns without
+                    // blocking; each event carries one such chunk.
+                    var buffer = new byte[socketClient.Available];
+                    socketClient.Receive(buffer);
+                    OnDataRecieve?.Invoke(buffer);
+                }
+                // Polls every 100 ms instead of blocking, so cancellation is seen within one
+                // interval.
+                Task.Delay(100).Wait();
+            }
+        }
+   
+
+        public void Dispose()
+        {
+            tokenSource.Cancel();
+            foreach (var pair in dictionary)
+            {
+                pair.Value.Cancel();
+                pair.Key.Close();
+            }
+        }
+    }
+}
