@@ -4,13 +4,11 @@ using BaseComponents;
 using BaseComponents.Observer;
 using BaseComponents.Singleton;
 using Doors;
-using EffectController;
 using EffectsSystem;
 using EffectsSystem.CommonEffects;
 using HeatSmokeChamber.Messages;
 using Rooms;
 using Sectors;
-using UI.PanelControllers.MenuController.PrefSettings;
 using UnityEngine;
 
 namespace PubSub

@@ -7,7 +7,6 @@ using EffectsSystem.CommonEffects;
 using HeatSmokeChamber.Messages;
 using Rooms;
 using Sectors;
-using UI.PanelControllers.MenuController.PrefSettings;
 using UnityEngine;
 
 namespace PubSub

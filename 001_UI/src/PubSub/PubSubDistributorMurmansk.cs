@@ -6,7 +6,6 @@ using EffectsSystem;
 using HeatSmokeChamber.Messages;
 using Rooms;
 using Sectors;
-using UI.PanelControllers.MenuController.PrefSettings;
 
 namespace PubSub
 {

@@ -241,7 +241,7 @@ namespace PubSub
 
 			// The publish is moved to the main thread because MessageBus subscribers touch Unity
 			// objects. The same array is reused and can be overwritten before the queued job runs.
-			Singleton.MonoSingleton<UnityMainThread>.Instance.AddJob(() => { MessageBus.Publish(new SectorsStatusMessage(convertedSectorsFirstFloor, ERoomName.Maze1stFloor)); });
+			BaseComponents.Singleton.MonoSingleton<UnityMainThread>.Instance.AddJob(() => { MessageBus.Publish(new SectorsStatusMessage(convertedSectorsFirstFloor, ERoomName.Maze1stFloor)); });
 		}
 
 		private bool[] convertedSectorsSecondFloor;
@@ -262,7 +262,7 @@ namespace PubSub
 			for (int i = message.Sectors.Length; i < convertedSectorsSecondFloor.Length; i++)
 				convertedSectorsSecondFloor[i] = message.MotionSensors[i - message.Sectors.Length];
 
-			Singleton.MonoSingleton<UnityMainThread>.Instance.AddJob(() => {MessageBus.Publish(new SectorsStatusMessage(convertedSectorsSecondFloor, ERoomName.Maze2ndFloor)); });
+			BaseComponents.Singleton.MonoSingleton<UnityMainThread>.Instance.AddJob(() => {MessageBus.Publish(new SectorsStatusMessage(convertedSectorsSecondFloor, ERoomName.Maze2ndFloor)); });
 		}
 
 #endregion

@@ -84,7 +84,7 @@ namespace PubSub
 			SectorsMessage message = (SectorsMessage)obj;
 
 			// Marshals the bus publish from the receive thread to Unity's main thread.
-			Singleton.MonoSingleton<UnityMainThread>.Instance.AddJob(() =>
+			BaseComponents.Singleton.MonoSingleton<UnityMainThread>.Instance.AddJob(() =>
 			{
 				MessageBus.Publish(new SectorsStatusMessage(message.Sectors, ERoomName.Maze));
 			});

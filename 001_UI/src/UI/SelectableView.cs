@@ -1,4 +1,3 @@
-using Effects;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

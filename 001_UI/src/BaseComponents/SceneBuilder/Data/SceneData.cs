@@ -1,10 +1,10 @@
-using BaseComponents.AudioSystem.Data;
+using AudioSystem.Data;
 using UnityEngine;
 using UnityEngine.UI;
-using BaseComponents.Rooms;
-using BaseComponents.PubSub;
-using BaseComponents.RouteSystem;
-using BaseComponents.UI.ViewControl;
+using Rooms;
+using PubSub;
+using RouteSystem;
+using UI.ViewControl;
 
 namespace BaseComponents.SceneBuilder.Data
 {
