@@ -79,21 +79,28 @@ namespace UnityEngine.UI
         }
 
         [SerializeField] private bool m_IsOn;
-        private ToggleGroup toggleGroup;
+        [SerializeField] private ToggleGroup m_Group;
 
         public ToggleEvent onValueChanged { get; } = new ToggleEvent();
 
         public ToggleGroup group
         {
-            get => toggleGroup;
+            get => m_Group;
             set
             {
-                toggleGroup?.Toggles.Remove(this);
-                toggleGroup = value;
-                if (value == null) return;
-                value.Toggles.Add(this);
-                if (m_IsOn) value.NotifyToggleOn(this);
+                m_Group?.Toggles.Remove(this);
+                m_Group = value;
+                JoinGroup();
             }
+        }
+
+        private void OnEnable() => JoinGroup();
+
+        private void JoinGroup()
+        {
+            if (m_Group == null || m_Group.Toggles.Contains(this)) return;
+            m_Group.Toggles.Add(this);
+            if (m_IsOn) m_Group.NotifyToggleOn(this);
         }
 
         /// <summary>
@@ -106,11 +113,11 @@ namespace UnityEngine.UI
             {
                 if (m_IsOn == value) return;
                 m_IsOn = value;
-                if (toggleGroup != null && toggleGroup.gameObject.activeInHierarchy && gameObject.activeInHierarchy &&
-                    (m_IsOn || !toggleGroup.Toggles.Any(t => t.isOn)))
+                if (m_Group != null && m_Group.gameObject.activeInHierarchy && gameObject.activeInHierarchy &&
+                    (m_IsOn || !m_Group.Toggles.Any(t => t.isOn)))
                 {
                     m_IsOn = true;
-                    toggleGroup.NotifyToggleOn(this);
+                    m_Group.NotifyToggleOn(this);
                 }
 
                 onValueChanged.Invoke(m_IsOn);

@@ -1,0 +1,84 @@
+using System;
+using System.Diagnostics;
+using BaseComponents.Observer;
+using Cameras;
+using NetMQ;
+using NetMQ.Sockets;
+using Newtonsoft.Json;
+using Scene;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace UI.Tests
+{
+    /// <summary>
+    /// The scene example's scene, built by the same builder and driven by the player without its
+    /// thread; unloaded, every object destroyed, when the test ends.
+    /// </summary>
+    public sealed class SceneRun : IDisposable
+    {
+        public SceneRun(string site = "Chita", ECameraFocusType focusType = ECameraFocusType.Orthographic, bool waitForLoading = true)
+        {
+            SceneBuilder.Build(site, focusType);
+            Player.Load();
+            if (waitForLoading) Until(() => Player.Find("Canvas/LoadingWindow(Clone)") == null, "loading");
+        }
+
+        public string Do(string command) => Player.Execute(command);
+
+        public T Get<T>(string path) => Player.Find(path).GetComponent<T>();
+
+        public void Frames(int count) => Player.RunFrames(count);
+
+        public void Until(Func<bool> condition, string what, int maxFrames = 600)
+        {
+            for (int i = 0; i < maxFrames && !condition(); i++) Player.RunFrame();
+            Assert.True(condition(), $"{what} did not happen");
+        }
+
+        public void Dispose()
+        {
+            Player.Unload();
+            MessageBus.Clear();
+        }
+    }
+
+    /// <summary>
+    /// The control software's side of the link: a publisher bound where the view subscribes and a
+    /// subscriber connected where the view publishes.
+    /// </summary>
+    public sealed class ControlSide : IDisposable
+    {
+        private readonly PublisherSocket publisher = new PublisherSocket("@tcp://localhost:5009");
+        private readonly SubscriberSocket subscriber = new SubscriberSocket(">tcp://localhost:5011");
+
+        public ControlSide() => subscriber.SubscribeToAnyTopic();
+
+        public void Send<T>(T message) => publisher.SendMoreFrame(typeof(T).FullName).SendFrame(JsonConvert.SerializeObject(message));
+
+        /// <summary>
+        /// The next message with this topic within the time, or null.
+        /// </summary>
+        public T Receive<T>(SceneRun scene, int milliseconds = 3000) where T : class
+        {
+            var clock = Stopwatch.StartNew();
+            while (clock.ElapsedMilliseconds < milliseconds)
+            {
+                scene?.Frames(1);
+                if (!subscriber.TryReceiveFrameString(TimeSpan.FromMilliseconds(10), out var topic)) continue;
+                var json = subscriber.ReceiveFrameString();
+                if (topic == typeof(T).FullName) return JsonConvert.DeserializeObject<T>(json);
+            }
+
+            return null;
+        }
+
+        public void Dispose()
+        {
+            publisher.Dispose();
+            subscriber.Dispose();
+        }
+    }
+}
