@@ -282,7 +282,8 @@ namespace Scene
                 sensor.transform.localPosition = new Vector3(id, 0, 0);
                 Mesh(sensor, "Sector");
                 if (id == tubeId) Add<TubeSector>(sensor, "sensorId", id);
-                else Add<MotionSensorSectorView>(sensor, "sensorId", id, "highlightableObjects", new List<HighlightableObject> { highlightable });
+                else Add<MotionSensorSectorView>(sensor, "sensorId", id, "highlightableObjects",
+                    id == 0 ? new List<HighlightableObject> { highlightable } : new List<HighlightableObject>());
             }
 
             Add<SectorsSelectionManager>(manager, "roomName", room, "selectedMaterial", new Material("SectorOn"),

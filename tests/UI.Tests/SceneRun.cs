@@ -4,6 +4,7 @@ using BaseComponents.Observer;
 using Cameras;
 using NetMQ;
 using NetMQ.Sockets;
+using HeatSmokeChamber.Messages;
 using Newtonsoft.Json;
 using Scene;
 using UnityEngine;
@@ -73,6 +74,22 @@ namespace UI.Tests
             }
 
             return null;
+        }
+
+        /// <summary>
+        /// Sends the handshake until the view echoes it, so both directions are joined.
+        /// </summary>
+        public CheckConnectionMessage Connect(SceneRun scene)
+        {
+            CheckConnectionMessage echo = null;
+            for (int i = 0; i < 30 && echo == null; i++)
+            {
+                Send(new CheckConnectionMessage { IsTryConnection = true });
+                echo = Receive<CheckConnectionMessage>(scene, 200);
+            }
+
+            Assert.NotNull(echo);
+            return echo;
         }
 
         public void Dispose()

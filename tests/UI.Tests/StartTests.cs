@@ -39,14 +39,7 @@ namespace UI.Tests
             {
                 var indicator = scene.Get<Image>("Canvas/ConnectionStatus");
                 var disabled = indicator.color;
-                CheckConnectionMessage echo = null;
-                for (int i = 0; i < 30 && echo == null; i++)
-                {
-                    control.Send(new CheckConnectionMessage { IsTryConnection = true });
-                    echo = control.Receive<CheckConnectionMessage>(scene, 200);
-                }
-
-                Assert.True(echo.IsConnected);
+                Assert.True(control.Connect(scene).IsConnected);
                 scene.Until(() => indicator.color.g == 1 && indicator.color.r == 0, "enabled colour");
 
                 control.Send(new CheckConnectionMessage { CloseConnection = true });

@@ -392,8 +392,8 @@ namespace PubSub
         protected override void OnDestroy()
         {
             MessageBus.UnSubscribe<DoorsStatusMessage>(SendDoors);
-            Subscriber?.UnSubscribe<SectorsMessage>(SendSectors1stFloorStatus);
-            Subscriber?.UnSubscribe<SectorsMessage>(SendSectors2ndFloorStatus);
+            Subscriber?.UnSubscribe<StandardSectorsMessage>(SendSectors1stFloorStatus);
+            Subscriber?.UnSubscribe<FullHeightSectorsMessage>(SendSectors2ndFloorStatus);
             Subscriber?.UnSubscribe<TemperaturesMessage>(SendTemperatureSensorsData);
              Subscriber?.UnSubscribe<HeatSmokeChamber.Messages.PressuresMessage>(SendPressuresData );
             MessageBus.UnSubscribe<DoorsStatusMessage>(SendDoors);
