@@ -69,6 +69,7 @@ namespace Scene
             float roomSize = focusType == ECameraFocusType.Orthographic ? 5 : 30;
 
             var cameraObject = Go("Main Camera", null, typeof(Camera));
+            Set(cameraObject.GetComponent<Camera>(), "orthographicSize", overviewSize, "fieldOfView", overviewSize);
             cameraObject.tag = "MainCamera";
             cameraObject.transform.position = new Vector3(0, 4.554f, -12.778f);
             cameraObject.transform.eulerAngles = new Vector3(29, 0, 0);
@@ -254,8 +255,8 @@ namespace Scene
             }).ToList();
             var storage = Set(ScriptableObject.CreateInstance<RouteStorage>(), "RoutSchemes", new List<RoutScheme>
             {
-                Route(1, new List<int> { 0, 2 }, new List<int> { 0, 1, 2, 1, 3 }, new Vector3(0, 90, 0)),
-                Route(2, new List<int> { 1, 3, 5 }, new List<int> { 3, 4, 5 }, new Vector3(0, 180, 0)),
+                Route(1, new List<int> { 0, 2 }, new List<int> { 0, 1, 2, 1, 3 }, new Vector3(0, 0.9f, 0)),
+                Route(2, new List<int> { 1, 3, 5 }, new List<int> { 3, 4, 5 }, new Vector3(0, 1.8f, 0)),
             });
             Add<RouteSelector>(routes, "storage", storage, "doorsManager", doors, "sectors", sectors,
                 "arrowPrefab", Mesh(Go("Arrow", prefabs.transform), "Arrow").gameObject,

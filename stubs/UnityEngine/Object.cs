@@ -10,8 +10,21 @@ namespace UnityEngine
 {
     public class Object
     {
-        public string name { get; set; }
+        private string objectName;
         internal bool destroyed;
+
+        /// <summary>
+        /// A component's name is its game object's.
+        /// </summary>
+        public string name
+        {
+            get => this is Component component && component.gameObject != null ? component.gameObject.name : objectName;
+            set
+            {
+                if (this is Component component && component.gameObject != null) component.gameObject.name = value;
+                else objectName = value;
+            }
+        }
 
         public static bool operator ==(Object a, Object b)
         {
@@ -175,7 +188,6 @@ namespace UnityEngine
         {
             var component = (Component)Activator.CreateInstance(type, true);
             component.gameObject = this;
-            component.name = name;
             Components.Add(component);
             Player.Register(component);
             return component;

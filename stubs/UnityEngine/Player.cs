@@ -227,6 +227,7 @@ namespace UnityEngine
                     break;
                 case "hover":
                     hovered = argument == null ? null : Find(argument);
+                    PointerOverUI = hovered != null && IsUI(hovered);
                     break;
                 case "drag":
                     PointerOverUI = false;
@@ -259,10 +260,12 @@ namespace UnityEngine
             var target = Find(path);
             if (target == null) return;
             var handlers = target.Components.OfType<IPointerClickHandler>().ToList();
-            PointerOverUI = target.transform.SelfAndAncestors().Any(t => t.GetComponent<Canvas>() != null);
+            PointerOverUI = IsUI(target);
             if (handlers.Count > 0) handlers.ForEach(h => h.OnPointerClick(new PointerEventData()));
             else SendAll(target, "OnMouseDown");
         }
+
+        private static bool IsUI(GameObject target) => target.transform.SelfAndAncestors().Any(t => t.GetComponent<Canvas>() != null);
 
         private static void SendAll(GameObject target, string message)
         {
@@ -382,7 +385,7 @@ namespace UnityEngine
             tweens.Clear();
             hovered = lastHovered = null;
             pendingClick = null;
-            loaded = Quitted = false;
+            loaded = Quitted = PointerOverUI = false;
             Time.time = 0;
             Frame = 0;
         }

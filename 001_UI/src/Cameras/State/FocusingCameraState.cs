@@ -10,6 +10,8 @@ namespace Cameras.State
     /// </summary>
     public class FocusingCameraState : CameraState
     {
+        private bool isFocusing;
+
         public FocusingCameraState(Camera mainCamera, CameraViewContext strategyContext) : base(mainCamera, strategyContext)
         {
         }
@@ -21,12 +23,16 @@ namespace Cameras.State
 
         public override void RemoveFocus(Vector3 focusPosition, float focusSize)
         {
+            if (isFocusing) return;
+            isFocusing = true;
             // The callback runs when the focus coroutine ends, which restores the default state.
             strategyContext.RemoveFocus(focusPosition, focusSize, () => Context.TransitionTo(new DefaultCameraState(MainCamera, strategyContext)));
         }
 
         public override void ZoomFocus(Vector3 focusPosition, float focusSize)
         {
+            if (isFocusing) return;
+            isFocusing = true;
             strategyContext.ZoomFocus(focusPosition, focusSize, () => Context.TransitionTo(new DefaultCameraState(MainCamera, strategyContext)));
         }
 
