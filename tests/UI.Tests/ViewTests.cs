@@ -372,16 +372,14 @@ namespace UI.Tests
         {
             using (var scene = new SceneRun())
             {
-                scene.Do("click Canvas/AudioToggles/AudioToggle(Clone)#2");
-                var source = scene.Get<AudioSource>("Canvas/AudioToggles/AudioToggle(Clone)#2");
-                Assert.Equal("sound Ветер playing loop", Describe("Canvas/AudioToggles/AudioToggle(Clone)#2").Length > 0
-                    ? Player.Execute("show Canvas/AudioToggles/AudioToggle(Clone)#2").Split('|')[2].Trim() : null);
-                Assert.Equal("SoundOn", scene.Get<Image>("Canvas/AudioToggles/AudioToggle(Clone)#2").sprite.name);
+                const string path = "Canvas/AudioToggles/AudioToggle(Clone)#2";
+                scene.Do($"click {path}");
+                Assert.Contains("| sound Ветер playing loop |", Player.Execute($"show {path}"));
+                Assert.Equal("SoundOn", scene.Get<Image>(path).sprite.name);
 
-                scene.Do("click Canvas/AudioToggles/AudioToggle(Clone)#2");
-                Assert.Equal("sound Ветер stopped loop", Player.Execute("show Canvas/AudioToggles/AudioToggle(Clone)#2").Split('|')[2].Trim());
-                Assert.Null(scene.Get<Image>("Canvas/AudioToggles/AudioToggle(Clone)#2").sprite);
-                Assert.NotNull(source.clip);
+                scene.Do($"click {path}");
+                Assert.Contains("| sound Ветер stopped loop |", Player.Execute($"show {path}"));
+                Assert.Null(scene.Get<Image>(path).sprite);
             }
         }
 

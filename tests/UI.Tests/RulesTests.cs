@@ -1,0 +1,101 @@
+using System;
+using System.Collections.Generic;
+using BaseComponents;
+using BaseComponents.Container;
+using BaseComponents.Observer;
+using BaseComponents.SceneBuilder.Loaders;
+using EffectsSystem.CommonEffects;
+using Rooms;
+using UnityEngine;
+using Xunit;
+
+namespace UI.Tests
+{
+    /// <summary>
+    /// The rules the jobs rest on: message routing, loader registration, readings by room and the
+    /// side view's ring of camera places.
+    /// </summary>
+    public class RulesTests
+    {
+        private class Base
+        {
+        }
+
+        private class Derived : Base
+        {
+        }
+
+        [Fact]
+        public void MessagesReachOnlyListenersOfTheirExactType()
+        {
+            var received = new List<string>();
+            Action<Base> onBase = _ => received.Add("base");
+            Action<Derived> onDerived = _ => received.Add("derived");
+            MessageBus.Publish(new Base());
+            MessageBus.Subscriber(onBase);
+            MessageBus.Subscriber(onBase);
+            MessageBus.Subscriber(onDerived);
+            MessageBus.Publish(new Derived());
+            MessageBus.Publish(new Base());
+            MessageBus.UnSubscribe(onDerived);
+            MessageBus.Publish(new Derived());
+            MessageBus.Clear();
+            MessageBus.Publish(new Base());
+            Assert.Equal(new[] { "derived", "base", "base" }, received);
+        }
+
+        [Fact]
+        public void ALoaderRegistersOnceAndCountsOnce()
+        {
+            var loader = new GameObject("Loader", typeof(SceneObjectsLoader)).GetComponent<SceneObjectsLoader>();
+            int completions = 0;
+            Action counted = () => completions++;
+            SceneComponentsLoadingRegistrar.OnAllDownloadCompleted += counted;
+            try
+            {
+                SceneComponentsLoadingRegistrar.Registration(loader);
+                Assert.Throws<InvalidOperationException>(() => SceneComponentsLoadingRegistrar.Registration(loader));
+                loader.OnDownloadComplete(loader);
+                Assert.Null(loader.OnDownloadComplete);
+                Assert.Equal(1, completions);
+            }
+            finally
+            {
+                SceneComponentsLoadingRegistrar.OnAllDownloadCompleted -= counted;
+                Player.Unload();
+            }
+        }
+
+        [Fact]
+        public void ReadingsAreTakenByRoomWithAMissingRoomAsZero()
+        {
+            var message = new TemperatureSensorsValueMessage(new List<RoomTypedTemperatureSensor>
+            {
+                new RoomTypedTemperatureSensor { RoomName = ERoomName.HeatChamber, TemperatureValue = 40 },
+                new RoomTypedTemperatureSensor { RoomName = ERoomName.HeatChamber, TemperatureValue = 90 },
+            });
+            Assert.Equal(40, message.HeatChamberTemperature);
+            Assert.Equal(0, message.SmokeChamberTemperature);
+        }
+
+        [Fact]
+        public void SideViewPlacesAreFoundByQuadrantAroundTheCentre()
+        {
+            var finder = new VectorFinder(0);
+            var centre = new Vector3(10, 0, 20);
+            var front = finder.GetFinalVector(0, 0, centre);
+            Assert.Equal((10f, -12.778f), (front.x, front.z - 20), new Near());
+            var side = finder.GetFinalVector(90, 0, centre);
+            Assert.Equal((7.778f + 5, 0f), (side.x - 10, side.z - 20), new Near());
+            Assert.Equal(side.x, finder.GetFinalVector(-90, 0, centre).x);
+            var last = finder.GetFinalVector(360, 0, centre);
+            Assert.Equal((last.x, last.z), (finder.GetFinalVector(450, 0, centre).x, finder.GetFinalVector(450, 0, centre).z));
+        }
+
+        private class Near : IEqualityComparer<(float, float)>
+        {
+            public bool Equals((float, float) a, (float, float) b) => Math.Abs(a.Item1 - b.Item1) < 0.05 && Math.Abs(a.Item2 - b.Item2) < 0.05;
+            public int GetHashCode((float, float) obj) => 0;
+        }
+    }
+}
