@@ -34,6 +34,11 @@ namespace UI.Tests
 
         public void Frames(int count) => Player.RunFrames(count);
 
+        /// <summary>
+        /// The first material the object's renderer shows.
+        /// </summary>
+        public static string Material(string path) => Player.Find(path).GetComponent<MeshRenderer>().materials[0].name;
+
         public void Until(Func<bool> condition, string what, int maxFrames = 600)
         {
             for (int i = 0; i < maxFrames && !condition(); i++) Player.RunFrame();

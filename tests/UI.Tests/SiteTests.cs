@@ -33,8 +33,6 @@ namespace UI.Tests
             return control.Receive<T>(scene);
         }
 
-        private static string Material(string path) => Player.Find(path).GetComponent<MeshRenderer>().materials[0].name;
-
         private static string Text(SceneRun scene, string path) => scene.Get<TMP_Text>(path).text;
 
         private static void SingleMaze(SceneRun scene, ControlSide control)
@@ -45,10 +43,10 @@ namespace UI.Tests
             Assert.Null(doors.StandardDoors);
 
             control.Send(new SectorsMessage { Sectors = new[] { true, false, false, false, true } });
-            scene.Until(() => Material("Sectors Maze/Sensor 0") == "SectorOn", "sector 0 lit");
-            Assert.Equal("SectorOff", Material("Sectors Maze/Sensor 1"));
+            scene.Until(() => SceneRun.Material("Sectors Maze/Sensor 0") == "SectorOn", "sector 0 lit");
+            Assert.Equal("SectorOff", SceneRun.Material("Sectors Maze/Sensor 1"));
             Assert.NotNull(Player.Find("Sectors Maze/Tube"));
-            Assert.Equal("Sector", Material("Sectors Maze1stFloor/Sensor 0"));
+            Assert.Equal("Sector", SceneRun.Material("Sectors Maze1stFloor/Sensor 0"));
         }
 
         private static void Temperatures(SceneRun scene, ControlSide control, string expected)
@@ -129,9 +127,9 @@ namespace UI.Tests
                 Assert.True(doors.FullHeightDoors[1]);
 
                 control.Send(new FullHeightSectorsMessage { Sectors = new[] { true, false }, MotionSensorsCount = 2, MotionSensors = new[] { false, true } });
-                scene.Until(() => Material("Sectors Maze2ndFloor/Sensor 3") == "SectorOn", "motion sensor lit");
-                Assert.Equal("SectorOn", Material("Sectors Maze2ndFloor/Sensor 0"));
-                Assert.Equal("Sector", Material("Sectors Maze/Sensor 0"));
+                scene.Until(() => SceneRun.Material("Sectors Maze2ndFloor/Sensor 3") == "SectorOn", "motion sensor lit");
+                Assert.Equal("SectorOn", SceneRun.Material("Sectors Maze2ndFloor/Sensor 0"));
+                Assert.Equal("Sector", SceneRun.Material("Sectors Maze/Sensor 0"));
                 Temperatures(scene, control, "25");
             });
         }
@@ -152,7 +150,7 @@ namespace UI.Tests
                 Assert.True(doors.StandardDoors[5]);
 
                 control.Send(new StandardSectorsMessage { Sectors = new[] { false, true, false } });
-                scene.Until(() => Material("Sectors Maze1stFloor/Sensor 1") == "SectorOn", "sector lit");
+                scene.Until(() => SceneRun.Material("Sectors Maze1stFloor/Sensor 1") == "SectorOn", "sector lit");
                 control.Send(new PressuresMessage { Pressures = new[] { 253, 7 } });
                 scene.Do("click Canvas/Effects/Manometer");
                 scene.Until(() => Player.Find("Rooms(Clone)/Pumping/Manometer/Manometer") != null
@@ -171,7 +169,7 @@ namespace UI.Tests
             {
                 control.Send(new StandardSectorsMessage { Sectors = new bool[3], MotionSensorTube = true });
                 scene.Until(() => (Player.Find("Sectors Maze1stFloor/Tube") != null) == tubeFirst
-                                  && (Material("Sectors Maze1stFloor/Sensor 4") == "SectorOn") != tubeFirst, "motion sensors");
+                                  && (SceneRun.Material("Sectors Maze1stFloor/Sensor 4") == "SectorOn") != tubeFirst, "motion sensors");
             });
         }
 

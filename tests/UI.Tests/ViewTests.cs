@@ -19,8 +19,6 @@ namespace UI.Tests
     /// </summary>
     public class ViewTests
     {
-        private static string Material(string path) => Player.Find(path).GetComponent<MeshRenderer>().materials[0].name;
-
         private static bool Shown(string path) => Player.Find(path) != null;
 
         private static Transform Camera => UnityEngine.Camera.main.transform;
@@ -196,18 +194,18 @@ namespace UI.Tests
                 control.Connect(scene);
                 control.Send(new SectorsMessage { Sectors = new[] { true, false, false, false, true } });
                 scene.Until(() => Shown("Sectors Maze/Tube"), "tube shown");
-                Assert.Equal("SectorOn", Material("Sectors Maze/Sensor 0"));
+                Assert.Equal("SectorOn", SceneRun.Material("Sectors Maze/Sensor 0"));
                 Assert.True(Shown("Sectors Maze/Sensor 0/Marker(Clone)"));
-                Assert.Equal("WallHighlighted", Material("Sectors Maze/Highlight"));
-                Assert.Equal("SectorOff", Material("Sectors Maze/Sensor 1"));
+                Assert.Equal("WallHighlighted", SceneRun.Material("Sectors Maze/Highlight"));
+                Assert.Equal("SectorOff", SceneRun.Material("Sectors Maze/Sensor 1"));
                 Assert.False(Shown("Sectors Maze/Sensor 1/Marker(Clone)"));
-                Assert.Equal("Sector", Material("Sectors Maze1stFloor/Sensor 0"));
+                Assert.Equal("Sector", SceneRun.Material("Sectors Maze1stFloor/Sensor 0"));
 
                 control.Send(new SectorsMessage { Sectors = new bool[5] });
                 scene.Until(() => !Shown("Sectors Maze/Tube"), "tube hidden");
-                Assert.Equal("SectorOff", Material("Sectors Maze/Sensor 0"));
+                Assert.Equal("SectorOff", SceneRun.Material("Sectors Maze/Sensor 0"));
                 Assert.False(Shown("Sectors Maze/Sensor 0/Marker(Clone)"));
-                Assert.Equal("Wall (Instance)", Material("Sectors Maze/Highlight"));
+                Assert.Equal("Wall (Instance)", SceneRun.Material("Sectors Maze/Highlight"));
 
                 control.Send(new SectorsMessage { Sectors = new[] { true, false, false, false, false } });
                 scene.Until(() => Shown("Sectors Maze/Sensor 0/Marker(Clone)"), "marker shown again");
@@ -247,10 +245,10 @@ namespace UI.Tests
                 var published = Capture<DoorsStatusMessage>();
                 scene.Do("hover Doors/Door 0");
                 scene.Frames(1);
-                Assert.Equal("DoorSelected", Material("Doors/Door 0/Leaf"));
+                Assert.Equal("DoorSelected", SceneRun.Material("Doors/Door 0/Leaf"));
                 scene.Do("hover");
                 scene.Frames(1);
-                Assert.Equal("Door (Instance)", Material("Doors/Door 0/Leaf"));
+                Assert.Equal("Door (Instance)", SceneRun.Material("Doors/Door 0/Leaf"));
 
                 scene.Do("click Doors/Door 0");
                 scene.Do("click Doors/Door 3");
@@ -262,7 +260,7 @@ namespace UI.Tests
 
                 scene.Do("click Doors/Door 0");
                 scene.Do("wait 1.1");
-                Assert.Equal("DoorClosed", Material("Doors/Door 0/Leaf"));
+                Assert.Equal("DoorClosed", SceneRun.Material("Doors/Door 0/Leaf"));
                 Assert.Equal(0, Player.Find("Doors/Door 0/Leaf").transform.eulerAngles.y, 1);
                 Assert.Equal(3, published.Count);
                 Assert.Equal(12, published.Last().doorsOpeningStatus.Length);
