@@ -242,7 +242,9 @@ namespace UnityEngine
                     RunFrames((int)Math.Round(float.Parse(argument, CultureInfo.InvariantCulture) / FrameTime));
                     break;
                 case "show":
-                    return Render(argument == null ? null : Find(argument));
+                    if (argument == null) return Render(null);
+                    var shown = Find(argument);
+                    return shown == null ? "" : Render(shown);
                 case "quit":
                     Quit();
                     break;

@@ -85,6 +85,14 @@ namespace UI.Tests
                 scene.Frames(13);
                 Assert.True(strobe.enabled);
 
+                scene.Do("dblclick Rooms(Clone)/Pumping");
+                scene.Frames(2);
+                Assert.False(scene.Get<Toggle>("Canvas/Effects/Light").isOn);
+                Assert.False(Shown("Canvas/Effects/Stroboscope"));
+                scene.Do("dblclick Rooms(Clone)/Maze");
+                scene.Frames(2);
+                Assert.True(scene.Get<Toggle>("Canvas/Effects/Light").isOn);
+
                 scene.Do("click Canvas/Effects/Light");
                 Assert.False(scene.Get<Light>("Rooms(Clone)/Maze/Light/Lamp").enabled);
                 Assert.False(published.Last().Effects.Single(e => e.EffectType == EEffectType.Light).IsOn);
