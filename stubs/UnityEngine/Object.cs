@@ -53,7 +53,6 @@ namespace UnityEngine
 
         private static T Clone<T>(T original, Transform parent, (Vector3, Quaternion)? placement) where T : Object
         {
-            if (original is ScriptableObject asset) return (T)(Object)Cloner.CloneAsset(asset);
             var source = original is Component component ? component.gameObject : (GameObject)(Object)original;
             var clone = Cloner.CloneHierarchy(source, parent, placement);
             return original is Component ? (T)(Object)clone.Components[source.Components.IndexOf((Component)(Object)original)] : (T)(Object)clone;
@@ -81,14 +80,6 @@ namespace UnityEngine
                 CopyFields(pair.Key, pair.Value, map);
             Player.Activate(clone);
             return clone;
-        }
-
-        public static ScriptableObject CloneAsset(ScriptableObject asset)
-        {
-            var copy = (ScriptableObject)Activator.CreateInstance(asset.GetType(), true);
-            copy.name = asset.name + "(Clone)";
-            CopyFields(asset, copy, new Dictionary<Object, Object>());
-            return copy;
         }
 
         private static GameObject CreateCopies(GameObject source, Transform parent, Dictionary<Object, Object> map)
