@@ -89,7 +89,7 @@ namespace UI.Tests
             {
                 var maze = Switch<SmokeChamberMessage>(scene, control, "Maze", "SmokeGeneratorHeat");
                 Assert.False(maze.SmokeHeater);
-                Assert.False(Switch<ControlPanelMessage>(scene, control, "ControlRoom", "VentilationSlow") == null);
+                Assert.NotNull(Switch<ControlPanelMessage>(scene, control, "ControlRoom", "VentilationSlow"));
                 SingleMaze(scene, control);
                 control.Send(new TemperaturesMessage { HeatChamberTemperature = 253, LabirynthTemperature = 400 });
                 scene.Do("click Canvas/CommonEffects/ShowTemperature(Clone)");
