@@ -88,8 +88,8 @@ namespace Scene
             BuildSectors(ERoomName.Maze1stFloor, 7, 3, new Vector3(6, 0, 0));
             BuildSectors(ERoomName.Maze2ndFloor, 4, -1, new Vector3(6, 3, 0));
             var labels = Go("TemperatureLabels");
-            var heatLabel = Add<TextMeshPro>(Go("HeatChamberLabel", labels.transform), "text", "0");
-            var mazeLabel = Add<TextMeshPro>(Go("MazeLabel", labels.transform), "text", "0");
+            var heatLabel = Add<TextMeshPro>(Go("HeatChamberLabel", labels.transform), "m_text", "0");
+            var mazeLabel = Add<TextMeshPro>(Go("MazeLabel", labels.transform), "m_text", "0");
             mazeLabel.transform.position = new Vector3(-6, 2, 0);
             heatLabel.transform.position = new Vector3(6, 2, 12);
             Add<TemperatureRoomLabel>(labels, "heatChamberLabel", heatLabel, "smokeChamberLabel", mazeLabel);
@@ -292,7 +292,7 @@ namespace Scene
         }
 
         private static TextMeshProUGUI Text(Transform parent, string name, string text = "") =>
-            Add<TextMeshProUGUI>(Go(name, parent), "text", text);
+            Add<TextMeshProUGUI>(Go(name, parent), "m_text", text);
 
         private static Toggle Toggle(Transform parent, string name, params Type[] components) =>
             Go(name, parent, new[] { typeof(Toggle) }.Concat(components).ToArray()).GetComponent<Toggle>();

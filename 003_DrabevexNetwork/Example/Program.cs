@@ -44,7 +44,7 @@ if (adapters.ContainsKey("serial"))
     Console.WriteLine(adapters["serial"].IsConnected() ? $"sending {Hex(frame)} to {args[1]}" : $"{args[1]} is not open");
     controller.Send("serial", frame);
     Thread.Sleep(5000);
-    adapters["serial"].Close();
+    if (adapters["serial"].IsConnected()) adapters["serial"].Close();
 }
 
 tcp.Close();

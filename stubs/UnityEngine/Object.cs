@@ -215,6 +215,15 @@ namespace UnityEngine
         internal bool enabledState = true;
         internal bool awoken, started, live;
 
+        public bool isActiveAndEnabled
+        {
+            get
+            {
+                Player.CheckMainThread("get_isActiveAndEnabled");
+                return enabledState && gameObject.activeInHierarchy;
+            }
+        }
+
         public bool enabled
         {
             get => enabledState;
@@ -400,6 +409,13 @@ namespace UnityEngine
         {
             var forward = worldPosition - position;
             if (forward.magnitude > 1e-5f) rotation = Quaternion.LookRotation(forward, Vector3.up);
+        }
+    }
+
+    public class UnityException : Exception
+    {
+        public UnityException(string message) : base(message)
+        {
         }
     }
 }

@@ -32,10 +32,19 @@ namespace UnityEngine
         private static GameObject hovered, lastHovered;
         private static string pendingClick;
         private static bool loaded;
+        private static Thread mainThread;
 
         internal static int Frame;
         internal static bool PointerOverUI;
         public static bool Quitted { get; private set; }
+
+        /// <summary>
+        /// The engine's rule: members it checks throw when called off the thread that runs the frames.
+        /// </summary>
+        internal static void CheckMainThread(string member)
+        {
+            if (Thread.CurrentThread != mainThread) throw new UnityException($"{member} can only be called from the main thread.");
+        }
 
         internal static void Register(GameObject gameObject)
         {
@@ -63,6 +72,7 @@ namespace UnityEngine
         public static void Load()
         {
             loaded = true;
+            mainThread = Thread.CurrentThread;
             foreach (var gameObject in Objects()) Wake(gameObject);
         }
 

@@ -159,7 +159,20 @@ namespace TMPro
 {
     public class TMP_Text : MonoBehaviour
     {
-        [field: SerializeField] public string text { get; set; } = "";
+        [SerializeField] private string m_text = "";
+
+        /// <summary>
+        /// The setter asks isActiveAndEnabled, as the engine's does, so it throws off the main thread.
+        /// </summary>
+        public string text
+        {
+            get => m_text;
+            set
+            {
+                _ = isActiveAndEnabled;
+                m_text = value;
+            }
+        }
 
         public void SetText(string sourceText, bool syncTextInputBox = true) => text = sourceText;
     }

@@ -35,9 +35,10 @@ namespace Network.Tests
             device.Open();
             using var adapter = new SerialPortDataAdapter(AdapterEnd, 9600);
             var received = new BlockingCollection<byte[]>();
-            int failures = 0, callbacks = 0;
+            int failures = 0, callbacks = 0, reconnects = 0;
             adapter.Recieved += received.Add;
             adapter.ConnectionFailed += () => failures++;
+            adapter.Reconnected += () => reconnects++;
             Assert.True(adapter.IsConnected());
 
             adapter.Send(new byte[] { 0x10, 0x20 });
@@ -50,7 +51,7 @@ namespace Network.Tests
             Assert.Equal(1, failures);
             Assert.False(adapter.IsConnected());
             adapter.Reconnect(() => callbacks++);
-            Assert.Equal(1, callbacks);
+            Assert.Equal((1, 1), (callbacks, reconnects));
             device.Write(new byte[] { 0x07 }, 0, 1);
             Assert.Equal(new byte[] { 0x07 }, TcpTests.Next(received));
             adapter.Close();

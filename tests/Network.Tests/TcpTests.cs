@@ -75,18 +75,19 @@ namespace Network.Tests
         {
             int port = FreePort();
             var adapter = new TcpDataAdapter(IPAddress.Loopback, port);
-            int failures = 0, callbacks = 0;
+            int failures = 0, callbacks = 0, reconnects = 0;
             adapter.ConnectionFailed += () => failures++;
+            adapter.Reconnected += () => reconnects++;
             Assert.False(adapter.IsConnected());
             adapter.Send(new byte[] { 1 });
             adapter.Reconnect(() => callbacks++);
-            Assert.Equal((1, 0), (failures, callbacks));
+            Assert.Equal((1, 0, 0), (failures, callbacks, reconnects));
 
             var (listener, atListener) = Listen(port);
             using (listener)
             {
                 adapter.Reconnect(() => callbacks++);
-                Assert.Equal(1, callbacks);
+                Assert.Equal((1, 1), (callbacks, reconnects));
                 Assert.True(adapter.IsConnected());
                 adapter.Send(new byte[] { 5 });
                 Assert.Equal(new byte[] { 5 }, Next(atListener));

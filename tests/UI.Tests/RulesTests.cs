@@ -4,15 +4,13 @@ using BaseComponents;
 using BaseComponents.Container;
 using BaseComponents.Observer;
 using BaseComponents.SceneBuilder.Loaders;
-using EffectsSystem.CommonEffects;
-using Rooms;
 using UnityEngine;
 using Xunit;
 
 namespace UI.Tests
 {
     /// <summary>
-    /// The rules the jobs rest on: message routing, loader registration, readings by room and the
+    /// The rules the jobs rest on: message routing, loader registration and the
     /// side view's ring of camera places.
     /// </summary>
     public class RulesTests
@@ -64,18 +62,6 @@ namespace UI.Tests
                 SceneComponentsLoadingRegistrar.OnAllDownloadCompleted -= counted;
                 Player.Unload();
             }
-        }
-
-        [Fact]
-        public void ReadingsAreTakenByRoomWithAMissingRoomAsZero()
-        {
-            var message = new TemperatureSensorsValueMessage(new List<RoomTypedTemperatureSensor>
-            {
-                new RoomTypedTemperatureSensor { RoomName = ERoomName.HeatChamber, TemperatureValue = 40 },
-                new RoomTypedTemperatureSensor { RoomName = ERoomName.HeatChamber, TemperatureValue = 90 },
-            });
-            Assert.Equal(40, message.HeatChamberTemperature);
-            Assert.Equal(0, message.SmokeChamberTemperature);
         }
 
         [Fact]

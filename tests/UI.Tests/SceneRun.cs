@@ -1,6 +1,5 @@
 using System;
 using System.Diagnostics;
-using System.Threading;
 using BaseComponents.Observer;
 using Cameras;
 using NetMQ;
@@ -45,13 +44,8 @@ namespace UI.Tests
             Assert.True(condition(), $"{what} did not happen");
         }
 
-        /// <summary>
-        /// NetMQ's cleanup in the distributor's OnDestroy now and then never returns when sockets
-        /// close while still connecting, so they get a moment to settle first.
-        /// </summary>
         public void Dispose()
         {
-            Thread.Sleep(300);
             Player.Unload();
             MessageBus.Clear();
         }

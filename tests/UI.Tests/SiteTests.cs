@@ -90,10 +90,10 @@ namespace UI.Tests
                 var maze = Switch<SmokeChamberMessage>(scene, control, "Maze", "SmokeGeneratorHeat");
                 Assert.False(maze.SmokeHeater);
                 Assert.NotNull(Switch<ControlPanelMessage>(scene, control, "ControlRoom", "VentilationSlow"));
-                SingleMaze(scene, control);
                 control.Send(new TemperaturesMessage { HeatChamberTemperature = 253, LabirynthTemperature = 400 });
                 scene.Do("click Canvas/CommonEffects/ShowTemperature(Clone)");
-                scene.Frames(30);
+                // The sector message sent after the temperatures has arrived by the end of this.
+                SingleMaze(scene, control);
                 Assert.Equal("0", Text(scene, "TemperatureLabels/HeatChamberLabel"));
             });
         }

@@ -157,7 +157,8 @@ namespace UI.Tests
                 scene.Until(() => heat.IsOn, "heat on below 30");
                 control.Send(new TemperaturesMessage { HeatChamberTemperature = 20 });
                 control.Send(new TemperaturesMessage { HeatChamberTemperature = 40 });
-                scene.Frames(30);
+                scene.Do("click Canvas/CommonEffects/ShowTemperature(Clone)");
+                scene.Until(() => scene.Get<TMP_Text>("TemperatureLabels/HeatChamberLabel").text == "4", "reading 40 arrived");
                 Assert.True(heat.IsOn);
                 control.Send(new TemperaturesMessage { HeatChamberTemperature = 50 });
                 scene.Until(() => !heat.IsOn, "heat off above 45");
@@ -187,7 +188,8 @@ namespace UI.Tests
 
                 scene.Do("click Canvas/Effects/Heat");
                 control.Send(new TemperaturesMessage { LabirynthTemperature = 300 });
-                scene.Frames(30);
+                scene.Do("click Canvas/CommonEffects/ShowTemperature(Clone)");
+                scene.Until(() => scene.Get<TMP_Text>("TemperatureLabels/MazeLabel").text == "30", "reading 300 arrived");
                 Assert.False(heat.IsOn);
                 Assert.False(scene.Get<Light>("Rooms(Clone)/Maze/Heat/Lamp").enabled);
             }

@@ -91,10 +91,8 @@ namespace PubSub
         private void SendTemperatureSensorsData(object obj)
         {
             var message = (TemperaturesMessage)obj;
-            // Published on the subscriber thread, unlike the sector status, so listeners must not
-            // touch Unity objects.
-            MessageBus.Publish(new TemperatureSensorsValueMessage((float)message.HeatChamberTemperature,
-                (float)message.LabirynthTemperature));
+            UnityMainThread.Instance.AddJob(() => { MessageBus.Publish(new TemperatureSensorsValueMessage((float)message.HeatChamberTemperature,
+                (float)message.LabirynthTemperature)); });
         }
         
          // Отправляем сообщения в другую сцену

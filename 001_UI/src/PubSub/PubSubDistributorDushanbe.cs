@@ -349,7 +349,7 @@ namespace PubSub
                 }
             );
               
-            MessageBus.Publish(new TemperatureSensorsValueMessage(temperatureSensors));
+            UnityMainThread.Instance.AddJob(() => { MessageBus.Publish(new TemperatureSensorsValueMessage(temperatureSensors)); });
         }
         private void SendDoors(DoorsStatusMessage obj)
         {

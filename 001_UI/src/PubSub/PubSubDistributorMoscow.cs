@@ -108,7 +108,7 @@ namespace PubSub
             TemperaturesMessage message =  (TemperaturesMessage)obj;
             
             // Both temperatures are cast to float and sent as heat chamber then maze.
-            MessageBus.Publish(new TemperatureSensorsValueMessage((float)message.HeatChamberTemperature, (float)message.LabirynthTemperature));
+            UnityMainThread.Instance.AddJob(() => { MessageBus.Publish(new TemperatureSensorsValueMessage((float)message.HeatChamberTemperature, (float)message.LabirynthTemperature)); });
         }
 
         private void SendDoors(DoorsStatusMessage obj)

@@ -269,8 +269,7 @@ namespace PubSub
 
 
 		/// <summary>
-		/// This runs on the receive thread and publishes directly, so temperature subscribers are
-		/// called off the main thread.
+		/// This runs on the receive thread; the publish is queued for the main thread.
 		/// </summary>
 		private void SendTemperatureSensorsData(object obj)
 		{
@@ -287,7 +286,7 @@ namespace PubSub
 				TemperatureValue = message.LabirynthTemperature
 			});
 			
-			MessageBus.Publish(new TemperatureSensorsValueMessage(tempSensors));
+			BaseComponents.Singleton.MonoSingleton<UnityMainThread>.Instance.AddJob(() => { MessageBus.Publish(new TemperatureSensorsValueMessage(tempSensors)); });
 		}
 		
 		private void SendDoors(DoorsStatusMessage obj)

@@ -91,7 +91,7 @@ namespace PubSub
 		}
 		
 		/// <summary>
-		/// Runs on the receive thread; the bus publish happens off the main thread.
+		/// Runs on the receive thread; the bus publish is queued for the main thread.
 		/// </summary>
 		private void SendTemperatureSensorsData(object obj)
 		{
@@ -108,7 +108,7 @@ namespace PubSub
 				TemperatureValue = message.LabirynthTemperature
 			});
 			
-			MessageBus.Publish(new TemperatureSensorsValueMessage(tempSensors));
+			BaseComponents.Singleton.MonoSingleton<UnityMainThread>.Instance.AddJob(() => { MessageBus.Publish(new TemperatureSensorsValueMessage(tempSensors)); });
 		}
 		
 		private void SendDoors(DoorsStatusMessage obj)

@@ -71,9 +71,10 @@ namespace Drabevex.Network.Adapters
         ConnectionFailed?.Invoke();
         return;
       }
-      // The callback runs only if the port actually opened.
+      // The event and the callback run only if the port actually opened.
       if (isConnected)
       {
+        Reconnected?.Invoke();
         recconnectionCallback?.Invoke();
       }
     }

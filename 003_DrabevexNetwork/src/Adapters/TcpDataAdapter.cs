@@ -91,8 +91,12 @@ namespace Drabevex.Network.Adapters
         // here.
         OpenSocket();
         StartReceiving();
-        // Invoked whenever the probe succeeded, even if OpenSocket then failed.
-        recconnectionCallback?.Invoke();
+        // Both run only if the socket actually connected.
+        if (connected)
+        {
+          Reconnected?.Invoke();
+          recconnectionCallback?.Invoke();
+        }
         return;
       }
       ConnectionFailed?.Invoke();

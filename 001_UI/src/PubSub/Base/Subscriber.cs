@@ -60,15 +60,15 @@ namespace PubSub.Base
         public void Dispose()
         {
             isReceiving = false;
+            // Receive blocks in ReceiveFrameString, so clearing the flag alone does not stop the
+            // thread; it is stopped before its socket is closed.
+            receiveThread.Abort();
+            receiveThread.Join();
             if (subSocket != null)
             {
                 subSocket.Close();
                 subSocket.Dispose();
             }
-
-            // Receive blocks in ReceiveFrameString, so clearing the flag alone does not stop the
-            // thread.
-            receiveThread.Abort();
         }
 
         private void Receive()
