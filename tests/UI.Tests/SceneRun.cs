@@ -7,6 +7,7 @@ using NetMQ.Sockets;
 using HeatSmokeChamber.Messages;
 using Newtonsoft.Json;
 using Scene;
+using TMPro;
 using UnityEngine;
 using Xunit;
 
@@ -30,6 +31,8 @@ namespace UI.Tests
         public string Do(string command) => Player.Execute(command);
 
         public T Get<T>(string path) => Player.Find(path).GetComponent<T>();
+
+        public string Text(string path) => Get<TMP_Text>(path).text;
 
         public void Frames(int count) => Player.RunFrames(count);
 

@@ -3,7 +3,6 @@ using System.Linq;
 using BaseComponents.Observer;
 using Doors;
 using HeatSmokeChamber.Messages;
-using TMPro;
 using UnityEngine;
 using Xunit;
 
@@ -33,8 +32,6 @@ namespace UI.Tests
             return control.Receive<T>(scene);
         }
 
-        private static string Text(SceneRun scene, string path) => scene.Get<TMP_Text>(path).text;
-
         private static void SingleMaze(SceneRun scene, ControlSide control)
         {
             scene.Do("click Doors/Door 1");
@@ -53,7 +50,7 @@ namespace UI.Tests
         {
             control.Send(new TemperaturesMessage { HeatChamberTemperature = 253, LabirynthTemperature = 400, Temperatures = new int[0] });
             scene.Do("click Canvas/CommonEffects/ShowTemperature(Clone)");
-            scene.Until(() => Text(scene, "TemperatureLabels/HeatChamberLabel") == expected, "temperature shown");
+            scene.Until(() => scene.Text("TemperatureLabels/HeatChamberLabel") == expected, "temperature shown");
         }
 
         [Fact]
@@ -65,7 +62,7 @@ namespace UI.Tests
                 Assert.True(maze.Smoke && !maze.Light);
                 SingleMaze(scene, control);
                 Temperatures(scene, control, "25");
-                Assert.Equal("40", Text(scene, "TemperatureLabels/MazeLabel"));
+                Assert.Equal("40", scene.Text("TemperatureLabels/MazeLabel"));
             });
         }
 
@@ -94,7 +91,7 @@ namespace UI.Tests
                 scene.Do("click Canvas/CommonEffects/ShowTemperature(Clone)");
                 // The sector message sent after the temperatures has arrived by the end of this.
                 SingleMaze(scene, control);
-                Assert.Equal("0", Text(scene, "TemperatureLabels/HeatChamberLabel"));
+                Assert.Equal("0", scene.Text("TemperatureLabels/HeatChamberLabel"));
             });
         }
 
@@ -154,8 +151,8 @@ namespace UI.Tests
                 control.Send(new PressuresMessage { Pressures = new[] { 253, 7 } });
                 scene.Do("click Canvas/Effects/Manometer");
                 scene.Until(() => Player.Find("Rooms(Clone)/Pumping/Manometer/Manometer") != null
-                                  && Text(scene, "Rooms(Clone)/Pumping/Manometer/Manometer/Value1") == "25.3", "pressures shown");
-                Assert.Equal("0.7", Text(scene, "Rooms(Clone)/Pumping/Manometer/Manometer/Value2"));
+                                  && scene.Text("Rooms(Clone)/Pumping/Manometer/Manometer/Value1") == "25.3", "pressures shown");
+                Assert.Equal("0.7", scene.Text("Rooms(Clone)/Pumping/Manometer/Manometer/Value2"));
                 Temperatures(scene, control, "25");
             });
         }

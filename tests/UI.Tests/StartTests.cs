@@ -21,12 +21,12 @@ namespace UI.Tests
 
                 Assert.NotNull(Player.Find("Rooms(Clone)/Maze"));
                 Assert.NotNull(Player.Find("PubSub(Clone)"));
-                Assert.Equal("2", scene.Get<TMP_Text>("Canvas/RouteToggles/RouteToggle(Clone)#2/Number").text);
-                Assert.Equal("Ветер", scene.Get<TMP_Text>("Canvas/AudioToggles/AudioToggle(Clone)#2/Name").text);
-                Assert.Equal("Емкость", scene.Get<TMP_Text>("Canvas/RoomToggles/RoomToggle(Clone)#12/Label").text);
+                Assert.Equal("2", scene.Text("Canvas/RouteToggles/RouteToggle(Clone)#2/Number"));
+                Assert.Equal("Ветер", scene.Text("Canvas/AudioToggles/AudioToggle(Clone)#2/Name"));
+                Assert.Equal("Емкость", scene.Text("Canvas/RoomToggles/RoomToggle(Clone)#12/Label"));
                 Assert.NotNull(Player.Find("Canvas/RoomToggles/ShowTemperature(Clone)"));
                 Assert.NotNull(Player.Find("Canvas/CommonEffects/ShowTemperature(Clone)"));
-                Assert.Equal("Комплекс", scene.Get<TMP_Text>("Canvas/RoomName/Text").text);
+                Assert.Equal("Комплекс", scene.Text("Canvas/RoomName/Text"));
                 Assert.Equal(12, Camera.main.orthographicSize);
             }
         }

@@ -7,7 +7,6 @@ using Cameras.Strategy;
 using Doors;
 using EffectsSystem;
 using HeatSmokeChamber.Messages;
-using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -39,19 +38,19 @@ namespace UI.Tests
                 scene.Frames(60);
                 scene.Do("click Rooms(Clone)/Maze");
                 scene.Frames(1);
-                Assert.Equal("Комплекс", scene.Get<TMP_Text>("Canvas/RoomName/Text").text);
+                Assert.Equal("Комплекс", scene.Text("Canvas/RoomName/Text"));
 
                 scene.Do("dblclick Rooms(Clone)/Maze");
                 scene.Until(() => UnityEngine.Camera.main.orthographicSize == 5 && Math.Abs(Camera.position.x + 18) < 0.1, "zoom to the maze");
                 scene.Frames(1);
-                Assert.Equal("Лабиринт", scene.Get<TMP_Text>("Canvas/RoomName/Text").text);
+                Assert.Equal("Лабиринт", scene.Text("Canvas/RoomName/Text"));
                 Assert.True(Shown("Canvas/Effects/Stroboscope"));
                 Assert.False(Shown("Canvas/Effects/Manometer"));
                 Assert.False(Shown("Rooms(Clone)/Maze/Roof"));
                 Assert.True(scene.Get<Toggle>("Canvas/RoomToggles/RoomToggle(Clone)#2").isOn);
 
                 scene.Do("click Canvas/RoomToggles/RoomToggle(Clone)#7");
-                scene.Until(() => scene.Get<TMP_Text>("Canvas/RoomName/Text").text == "Насосная", "pump room selected");
+                scene.Until(() => scene.Text("Canvas/RoomName/Text") == "Насосная", "pump room selected");
                 Assert.True(Shown("Rooms(Clone)/Maze/Roof"));
                 Assert.False(scene.Get<Toggle>("Canvas/RoomToggles/RoomToggle(Clone)#2").isOn);
                 scene.Until(() => Math.Abs(Camera.position.x + 6) < 0.1, "move to the pump room");
@@ -59,7 +58,7 @@ namespace UI.Tests
 
                 scene.Do("click Canvas/RoomToggles/RoomToggle(Clone)");
                 scene.Until(() => UnityEngine.Camera.main.orthographicSize >= 12, "zoom out");
-                Assert.Equal("Комплекс", scene.Get<TMP_Text>("Canvas/RoomName/Text").text);
+                Assert.Equal("Комплекс", scene.Text("Canvas/RoomName/Text"));
             }
         }
 
@@ -158,7 +157,7 @@ namespace UI.Tests
                 control.Send(new TemperaturesMessage { HeatChamberTemperature = 20 });
                 control.Send(new TemperaturesMessage { HeatChamberTemperature = 40 });
                 scene.Do("click Canvas/CommonEffects/ShowTemperature(Clone)");
-                scene.Until(() => scene.Get<TMP_Text>("TemperatureLabels/HeatChamberLabel").text == "4", "reading 40 arrived");
+                scene.Until(() => scene.Text("TemperatureLabels/HeatChamberLabel") == "4", "reading 40 arrived");
                 Assert.True(heat.IsOn);
                 control.Send(new TemperaturesMessage { HeatChamberTemperature = 50 });
                 scene.Until(() => !heat.IsOn, "heat off above 45");
@@ -189,7 +188,7 @@ namespace UI.Tests
                 scene.Do("click Canvas/Effects/Heat");
                 control.Send(new TemperaturesMessage { LabirynthTemperature = 300 });
                 scene.Do("click Canvas/CommonEffects/ShowTemperature(Clone)");
-                scene.Until(() => scene.Get<TMP_Text>("TemperatureLabels/MazeLabel").text == "30", "reading 300 arrived");
+                scene.Until(() => scene.Text("TemperatureLabels/MazeLabel") == "30", "reading 300 arrived");
                 Assert.False(heat.IsOn);
                 Assert.False(scene.Get<Light>("Rooms(Clone)/Maze/Heat/Lamp").enabled);
             }
@@ -232,8 +231,8 @@ namespace UI.Tests
                 control.Connect(scene);
                 control.Send(new TemperaturesMessage { HeatChamberTemperature = 253, LabirynthTemperature = 199 });
                 scene.Do("click Canvas/CommonEffects/ShowTemperature(Clone)");
-                scene.Until(() => scene.Get<TMP_Text>("TemperatureLabels/HeatChamberLabel").text == "25", "reading shown");
-                Assert.Equal("20", scene.Get<TMP_Text>("TemperatureLabels/MazeLabel").text);
+                scene.Until(() => scene.Text("TemperatureLabels/HeatChamberLabel") == "25", "reading shown");
+                Assert.Equal("20", scene.Text("TemperatureLabels/MazeLabel"));
 
                 var label = Player.Find("TemperatureLabels/MazeLabel").transform;
                 scene.Frames(1);
@@ -341,7 +340,7 @@ namespace UI.Tests
                 var toggle = scene.Get<Toggle>("Canvas/ViewToggle");
                 Assert.False(toggle.enabled);
                 Assert.Equal("TopView", scene.Get<Image>("Canvas/ViewToggle").sprite.name);
-                Assert.Equal("Вид сверху", scene.Get<TMP_Text>("Canvas/ViewToggle/Label").text);
+                Assert.Equal("Вид сверху", scene.Text("Canvas/ViewToggle/Label"));
                 scene.Do("click Canvas/ViewToggle");
                 Assert.True(toggle.isOn);
                 scene.Until(() => toggle.enabled, "view change done");
@@ -350,7 +349,7 @@ namespace UI.Tests
                 scene.Do("click Canvas/ViewToggle");
                 scene.Until(() => toggle.enabled, "view change done");
                 Assert.Equal(29, Camera.eulerAngles.x, 1);
-                Assert.Equal("Вид сбоку", scene.Get<TMP_Text>("Canvas/ViewToggle/Label").text);
+                Assert.Equal("Вид сбоку", scene.Text("Canvas/ViewToggle/Label"));
 
                 scene.Do("dblclick Rooms(Clone)/Maze");
                 scene.Frames(2);
