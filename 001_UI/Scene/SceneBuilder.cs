@@ -99,7 +99,7 @@ namespace Scene
             var ui = BuildUi(canvas.transform, routes.routes, out var loaders, out var commonEffects);
             var data = Set(ScriptableObject.CreateInstance<SceneData>(), "Container", rooms, "PubSub", distributor,
                 "Routes", routes.storage, "Sounds", Sounds(), "RoomViewTogglesStorage", RoomToggleSpecifications(),
-                "CommonEffects", commonEffects, "FocusType", focusType, "CameraOffset", 0f);
+                "CommonEffects", commonEffects, "FocusType", focusType, "CameraOffset", 5f);
             var starter = Add<GameStarter>(Go("GameStarter"), "sceneData", data, "uiCanvas", canvas.GetComponent<Canvas>(),
                 "loadingWindowPrefab", LoadingWindow(), "loaders", loaders);
             Set(cameraController, "gameStarter", starter);
@@ -255,8 +255,8 @@ namespace Scene
             }).ToList();
             var storage = Set(ScriptableObject.CreateInstance<RouteStorage>(), "RoutSchemes", new List<RoutScheme>
             {
-                Route(1, new List<int> { 0, 2 }, new List<int> { 0, 1, 2, 1, 3 }, new Vector3(0, 0.9f, 0)),
-                Route(2, new List<int> { 1, 3, 5 }, new List<int> { 3, 4, 5 }, new Vector3(0, 1.8f, 0)),
+                Route(1, new List<int> { 0, 2 }, new List<int> { 0, 1, 2, 1, 3 }, new Vector3(1, 0, 0)),
+                Route(2, new List<int> { 1, 3, 5 }, new List<int> { 3, 4, 5 }, new Vector3(0, 0, -1)),
             });
             Add<RouteSelector>(routes, "storage", storage, "doorsManager", doors, "sectors", sectors,
                 "arrowPrefab", Mesh(Go("Arrow", prefabs.transform), "Arrow").gameObject,

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -25,8 +26,7 @@ namespace HeatSmokeChamber.Messages
         public override int GetHashCode()
         {
             var hashCode = 1633840727;
-            hashCode = hashCode * -1521134295 + PressuresCount.GetHashCode();
-            hashCode = hashCode * -1521134295 + EqualityComparer<int[]>.Default.GetHashCode(Pressures);
+            hashCode = hashCode * -1521134295 + StructuralComparisons.StructuralEqualityComparer.GetHashCode(Pressures);
             return hashCode;
         }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -37,8 +38,7 @@ namespace HeatSmokeChamber.Messages
         public override int GetHashCode()
         {
             var hashCode = -1356491388;
-            hashCode = hashCode * -1521134295 + SectorsCount.GetHashCode();
-            hashCode = hashCode * -1521134295 + EqualityComparer<bool[]>.Default.GetHashCode(Sectors);
+            hashCode = hashCode * -1521134295 + StructuralComparisons.StructuralEqualityComparer.GetHashCode(Sectors);
             hashCode = hashCode * -1521134295 + MotionSensor.GetHashCode();
             hashCode = hashCode * -1521134295 + MotionSensorTube.GetHashCode();
             hashCode = hashCode * -1521134295 + MotionSensorWell1.GetHashCode();

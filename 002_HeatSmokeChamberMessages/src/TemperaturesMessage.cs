@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -20,7 +21,9 @@ namespace HeatSmokeChamber.Messages
 
             if (other != null)
             {
-                return other.Temperatures.SequenceEqual(Temperatures);
+                return other.LabirynthTemperature == LabirynthTemperature &&
+                    other.HeatChamberTemperature == HeatChamberTemperature &&
+                    other.Temperatures.SequenceEqual(Temperatures);
             }
 
             return false;
@@ -29,8 +32,9 @@ namespace HeatSmokeChamber.Messages
         public override int GetHashCode()
         {
             var hashCode = -9239290;
-            hashCode = hashCode * -1521134295 + TemperaturesCount.GetHashCode();
-            hashCode = hashCode * -1521134295 + EqualityComparer<int[]>.Default.GetHashCode(Temperatures);
+            hashCode = hashCode * -1521134295 + LabirynthTemperature.GetHashCode();
+            hashCode = hashCode * -1521134295 + HeatChamberTemperature.GetHashCode();
+            hashCode = hashCode * -1521134295 + StructuralComparisons.StructuralEqualityComparer.GetHashCode(Temperatures);
             return hashCode;
         }
 

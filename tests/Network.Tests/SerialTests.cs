@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using System.IO.Ports;
 using System.Threading;
+using System.Threading.Tasks;
 using Drabevex.Network;
 using Drabevex.Network.Adapters;
 using Xunit;
@@ -58,6 +59,25 @@ namespace Network.Tests
         }
 
         [Fact]
+        public void AdapterFailsWhenThePortGoesAndDisposeClosesALiveOne()
+        {
+            var live = new SerialPortDataAdapter(AdapterEnd, 9600);
+            int liveFailures = 0;
+            live.ConnectionFailed += () => liveFailures++;
+            live.Dispose();
+            Assert.Equal(1, liveFailures);
+
+            using var adapter = new SerialPortDataAdapter(AdapterEnd, 9600);
+            var failed = new ManualResetEventSlim();
+            adapter.ConnectionFailed += failed.Set;
+            socat.Kill();
+            socat.WaitForExit();
+            Assert.True(failed.Wait(2000));
+            Assert.False(adapter.IsConnected());
+            Assert.True(Task.Run(adapter.Close).Wait(2000));
+        }
+
+        [Fact]
         public void AbsentPortLeavesTheAdapterClosed()
         {
             var missing = Path.Combine(folder, "missing");
@@ -66,6 +86,7 @@ namespace Network.Tests
             using var adapter = new SerialPortDataAdapter(missing, 9600);
             Assert.False(adapter.IsConnected());
             adapter.Send(new byte[] { 1 });
+            adapter.Close();
         }
 
         public void Dispose()

@@ -82,6 +82,7 @@ namespace Network.Tests
             adapter.Send(new byte[] { 1 });
             adapter.Reconnect(() => callbacks++);
             Assert.Equal((1, 0, 0), (failures, callbacks, reconnects));
+            adapter.Close();
 
             var (listener, atListener) = Listen(port);
             using (listener)
@@ -120,7 +121,17 @@ namespace Network.Tests
                 listener.Send(new byte[] { 9 });
                 Assert.Equal(8, second.GetStream().ReadByte());
                 Assert.Equal(9, second.GetStream().ReadByte());
+
+                // A client that closes its end is closed by the listener too.
+                var stream = second.GetStream();
+                stream.ReadTimeout = 2000;
+                second.Client.Shutdown(SocketShutdown.Send);
+                Assert.Equal(-1, stream.ReadByte());
             }
+            // A disposed listener frees its port.
+            var again = new TcpListener(IPAddress.Any, port);
+            again.Start();
+            again.Stop();
         }
 
         [Fact]

@@ -4,14 +4,15 @@ using BaseComponents;
 using BaseComponents.Container;
 using BaseComponents.Observer;
 using BaseComponents.SceneBuilder.Loaders;
+using Cameras.Strategy;
 using UnityEngine;
 using Xunit;
 
 namespace UI.Tests
 {
     /// <summary>
-    /// The rules the jobs rest on: message routing, loader registration and the
-    /// side view's ring of camera places.
+    /// The rules the jobs rest on: message routing, loader registration, the side view's ring of
+    /// camera places and the view changes' moves.
     /// </summary>
     public class RulesTests
     {
@@ -67,15 +68,41 @@ namespace UI.Tests
         [Fact]
         public void SideViewPlacesAreFoundByQuadrantAroundTheCentre()
         {
-            var finder = new VectorFinder(0);
+            var finder = new VectorFinder(3);
             var centre = new Vector3(10, 0, 20);
-            var front = finder.GetFinalVector(0, 0, centre);
-            Assert.Equal((10f, -12.778f), (front.x, front.z - 20), new Near());
+            var front = finder.GetFinalVector(0, 4, centre);
+            Assert.Equal((10f, -10.778f), (front.x, front.z - 20), new Near());
+            Assert.Equal(4, front.y);
             var side = finder.GetFinalVector(90, 0, centre);
-            Assert.Equal((7.778f + 5, 0f), (side.x - 10, side.z - 20), new Near());
+            Assert.Equal((7.778f + 3, 0f), (side.x - 10, side.z - 20), new Near());
             Assert.Equal(side.x, finder.GetFinalVector(-90, 0, centre).x);
             var last = finder.GetFinalVector(360, 0, centre);
             Assert.Equal((last.x, last.z), (finder.GetFinalVector(450, 0, centre).x, finder.GetFinalVector(450, 0, centre).z));
+        }
+
+        [Fact]
+        public void ViewChangesEndOverTheirTargetFromEitherSide()
+        {
+            var camera = new GameObject("Camera").transform;
+            var focus = new Vector3(10, 0, 20);
+            try
+            {
+                foreach (var (strategy, pitch) in new (ICameraViewStrategy, float)[] { (new TopViewCameraViewStrategy(camera, 0), 29), (new SideViewCameraStrategy(camera, 0), 80) })
+                {
+                    camera.position = new Vector3(-5, 4, 40);
+                    camera.eulerAngles = new Vector3(pitch, 0, 0);
+                    var target = strategy.GetTargetVector(focus);
+                    for (var steps = strategy.ChangeView(focus, 2, 0.01f); steps.MoveNext();)
+                    {
+                    }
+
+                    Assert.Equal((target.x, target.z), (camera.position.x, camera.position.z), new Near());
+                }
+            }
+            finally
+            {
+                Player.Unload();
+            }
         }
 
         private class Near : IEqualityComparer<(float, float)>

@@ -21,9 +21,11 @@ namespace UI.Tests
     /// </summary>
     public sealed class SceneRun : IDisposable
     {
-        public SceneRun(string site = "Chita", ECameraFocusType focusType = ECameraFocusType.Orthographic, bool waitForLoading = true)
+        /// <param name="inactive">the path of an object set inactive before the scene wakes</param>
+        public SceneRun(string site = "Chita", ECameraFocusType focusType = ECameraFocusType.Orthographic, bool waitForLoading = true, string inactive = null)
         {
             SceneBuilder.Build(site, focusType);
+            if (inactive != null) Player.Find(inactive).SetActive(false);
             Player.Load();
             if (waitForLoading) Until(() => Player.Find("Canvas/LoadingWindow(Clone)") == null, "loading");
         }
@@ -65,7 +67,9 @@ namespace UI.Tests
 
         public ControlSide() => subscriber.SubscribeToAnyTopic();
 
-        public void Send<T>(T message) => publisher.SendMoreFrame(typeof(T).FullName).SendFrame(JsonConvert.SerializeObject(message));
+        public void Send<T>(T message) => Send(typeof(T).FullName, JsonConvert.SerializeObject(message));
+
+        public void Send(string topic, string json) => publisher.SendMoreFrame(topic).SendFrame(json);
 
         /// <summary>
         /// The next message with this topic within the time, or null.

@@ -1,8 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using BaseComponents.Observer;
 using Doors;
+using EffectsSystem;
 using HeatSmokeChamber.Messages;
+using Rooms;
 using UnityEngine;
 using Xunit;
 
@@ -168,6 +172,22 @@ namespace UI.Tests
                 scene.Until(() => (Player.Find("Sectors Maze1stFloor/Tube") != null) == tubeFirst
                                   && (SceneRun.Material("Sectors Maze1stFloor/Sensor 4") == "SectorOn") != tubeFirst, "motion sensors");
             });
+        }
+
+        [Theory]
+        [InlineData("Moscow")]
+        [InlineData("Murmansk")]
+        [InlineData("PrimorskiyNew")]
+        public void AnUnloadedSceneLeavesNoListenerOfRoomMessages(string site)
+        {
+            using (new SceneRun(site))
+            {
+                Player.Unload();
+                var aggregator = typeof(MessageBus).GetField("eventAggregator", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+                var listeners = (Dictionary<Type, Delegate>)typeof(EventsAggregator).GetField("delegates", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(aggregator);
+                Assert.Null(listeners[typeof(RoomEffectMessage)]);
+                Assert.Null(listeners[typeof(RoomDataMessage)]);
+            }
         }
 
         [Fact]

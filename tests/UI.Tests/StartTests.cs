@@ -42,6 +42,10 @@ namespace UI.Tests
                 Assert.True(control.Connect(scene).IsConnected);
                 scene.Until(() => indicator.color.g == 1 && indicator.color.r == 0, "enabled colour");
 
+                // A message that cannot be read stops nothing: the next handshake is echoed.
+                control.Send(typeof(CheckConnectionMessage).FullName, "{");
+                control.Connect(scene);
+
                 control.Send(new CheckConnectionMessage { CloseConnection = true });
                 scene.Until(() => indicator.color.r == disabled.r, "disabled colour");
                 Assert.Null(control.Receive<CheckConnectionMessage>(scene, 500));

@@ -152,14 +152,14 @@ namespace UI.Tests
                 scene.Do("click Canvas/Effects/AutomaticHeat");
                 var heat = Player.Find("Rooms(Clone)/HeatChamber/Heat").GetComponent<Effect>();
 
-                control.Send(new TemperaturesMessage { HeatChamberTemperature = 25 });
+                control.Send(new TemperaturesMessage { HeatChamberTemperature = 250 });
                 scene.Until(() => heat.IsOn, "heat on below 30");
-                control.Send(new TemperaturesMessage { HeatChamberTemperature = 20 });
-                control.Send(new TemperaturesMessage { HeatChamberTemperature = 40 });
+                control.Send(new TemperaturesMessage { HeatChamberTemperature = 200 });
+                control.Send(new TemperaturesMessage { HeatChamberTemperature = 400 });
                 scene.Do("click Canvas/CommonEffects/ShowTemperature(Clone)");
-                scene.Until(() => scene.Text("TemperatureLabels/HeatChamberLabel") == "4", "reading 40 arrived");
+                scene.Until(() => scene.Text("TemperatureLabels/HeatChamberLabel") == "40", "reading 400 arrived");
                 Assert.True(heat.IsOn);
-                control.Send(new TemperaturesMessage { HeatChamberTemperature = 50 });
+                control.Send(new TemperaturesMessage { HeatChamberTemperature = 500 });
                 scene.Until(() => !heat.IsOn, "heat off above 45");
                 scene.Frames(30);
                 Assert.Equal(3, published.Count);
@@ -312,6 +312,17 @@ namespace UI.Tests
             }
         }
 
+        [Fact]
+        public void ARouteLeavesOutASectorWithoutARenderer()
+        {
+            using (var scene = new SceneRun(inactive: "Routes/Sector 2"))
+            {
+                scene.Do("click Canvas/RouteToggles/RouteToggle(Clone)");
+                Assert.Equal(new[] { "Arrow_1:Arrow", "Arrow_2:Arrow" }, Arrows(1));
+                Assert.Equal(new[] { "Arrow_3:ArrowStart" }, Arrows(3));
+            }
+        }
+
         private class FloatComparer : IEqualityComparer<float>
         {
             public bool Equals(float x, float y) => Math.Abs(x - y) < 1e-4;
@@ -358,8 +369,13 @@ namespace UI.Tests
                 scene.Frames(1);
                 Assert.Equal(yaw, Camera.eulerAngles.y, 3);
                 scene.Do("dblclick Rooms(Clone)/Pumping");
-                var maze = new SideViewCameraStrategy(Camera, 0).GetTargetVector(Player.Find("Rooms(Clone)/Maze/Center").transform.position);
+                var maze = new SideViewCameraStrategy(Camera, 5).GetTargetVector(Player.Find("Rooms(Clone)/Maze/Center").transform.position);
                 scene.Until(() => (Camera.position - maze).magnitude < 0.01, "the first move finished");
+                scene.Frames(1);
+
+                scene.Do("click Canvas/RoomToggles/RoomToggle(Clone)");
+                var complex = new SideViewCameraStrategy(Camera, 5).GetTargetVector(Player.Find("Rooms(Clone)/Common/Center").transform.position);
+                scene.Until(() => Math.Abs(Camera.position.x - complex.x) <= 0.1 && Math.Abs(Camera.position.z - complex.z) <= 0.1, "back over the complex");
             }
         }
 

@@ -114,10 +114,10 @@ namespace BaseComponents
 
         private void AddOffsetToFinalVector(Vector3 centerPoint)
         {
-            // Pushes the point 5 units further out along the direction from the center, making the
-            // ring wider.
-            var distance = (finalVector - centerPoint).normalized;
-            finalVector += distance * 5f;
+            // Pushes the point offset units further out along the level direction from the center,
+            // making the ring wider; y stays at staticY.
+            var distance = (finalVector - new Vector3(centerPoint.x, finalVector.y, centerPoint.z)).normalized;
+            finalVector += distance * offset;
         }
 
         /// <summary>

@@ -71,7 +71,7 @@ namespace Cameras
         {
             var newVector = strategy.GetTargetVector(focusPosition);
 
-            while (Mathf.Abs(newVector.x - mainCamera.transform.position.x) > 0.1f && Mathf.Abs(newVector.z - mainCamera.transform.position.z) > 0.1f)
+            while (Mathf.Abs(newVector.x - mainCamera.transform.position.x) > 0.1f || Mathf.Abs(newVector.z - mainCamera.transform.position.z) > 0.1f)
             {
                 if (mainCamera.orthographicSize < focusSize)
                 {

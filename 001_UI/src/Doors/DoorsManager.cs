@@ -17,11 +17,11 @@ namespace Doors
             CheckForDuplicateId();
             foreach (var door in doors)
             {
-                // This logs a duplicate id, but Add below still throws for it, so the remaining
-                // doors are not registered.
+                // A duplicate id is logged and skipped, so the remaining doors are still registered.
                 if (doorsById.ContainsKey(door.Id))
                 {
                     Debug.LogError($"Дверь с именем {doorsById[door.Id].name} с Id {door.Id} уже существует! name{door.name}");
+                    continue;
                 }
                 doorsById.Add(door.Id, door);
                 door.DoorStatusChanged += SendDoorsStatus;

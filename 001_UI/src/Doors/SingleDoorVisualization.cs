@@ -37,9 +37,8 @@ namespace Doors
         {
             CurrentMaterial = OpenedMaterial;
             SetMaterialsToCurrent();
-            // The current X and Z are folded into the target and then added to the defaults again,
-            // so any nonzero tilt is doubled; inverse also negates X and Z.
-            Vector3 targetAngle = new Vector3(door.transform.eulerAngles.x, rotatingAngle, door.transform.eulerAngles.z) * inverseCoefficient;
+            // Only Y turns; the X and Z recorded in Awake stay as they are.
+            Vector3 targetAngle = new Vector3(0, rotatingAngle, 0) * inverseCoefficient;
             RotateDoors(targetAngle);
         }
 

@@ -68,11 +68,13 @@ namespace PubSub
                 }
                 
                 // Уведомляем только о сообщении статуса присоединения к ПО    
+                // The status is taken now, so each queued job publishes the one of its own message.
+                var status = IsConnected;
                 UnityMainThread.Instance.AddJob(() =>
                 {
                     // MessageBus listeners touch Unity objects, so the publish runs on the main
                     // thread.
-                    MessageBus.Publish(new ConnectionMessage(IsConnected));
+                    MessageBus.Publish(new ConnectionMessage(status));
                 });
 
             }

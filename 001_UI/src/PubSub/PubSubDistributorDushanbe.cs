@@ -294,11 +294,12 @@ namespace PubSub
             convertedSectorsFirstFloor[sectorsMessage.Sectors.Length + 3] = sectorsMessage.MotionSensorWell2;
 
             // Publishing is queued to the Unity main thread because controller messages arrive off
-            // it; the lambda captures the shared buffer, so a later message can overwrite it
+            // it; the job gets a copy of the shared buffer, so a later message cannot overwrite it
             // before the job runs.
+            var sectors = convertedSectorsFirstFloor.ToArray();
             UnityMainThread.Instance.AddJob(() =>
             {
-                MessageBus.Publish(new SectorsStatusMessage(convertedSectorsFirstFloor, ERoomName.Maze1stFloor));
+                MessageBus.Publish(new SectorsStatusMessage(sectors, ERoomName.Maze1stFloor));
             });
         }
 
@@ -321,15 +322,15 @@ namespace PubSub
             for (int i = sectorsMessage.Sectors.Length; i < convertedSectorsSecondFloor.Length; i++)
                 convertedSectorsSecondFloor[i] = sectorsMessage.MotionSensors[i - sectorsMessage.Sectors.Length];
 
+            var sectors = convertedSectorsSecondFloor.ToArray();
             UnityMainThread.Instance.AddJob(() =>
             {
-                MessageBus.Publish(new SectorsStatusMessage(convertedSectorsSecondFloor, ERoomName.Maze2ndFloor));
+                MessageBus.Publish(new SectorsStatusMessage(sectors, ERoomName.Maze2ndFloor));
             });
         }
 
         /// <summary>
-        /// Published directly rather than through the main-thread queue, unlike sectors and
-        /// pressures.
+        /// Published through the main-thread queue, like sectors and pressures.
         /// </summary>
         private void SendTemperatureSensorsData(object obj)
         {

@@ -108,6 +108,9 @@ namespace PubSub
         {
             base.OnDestroy();
             MessageBus.UnSubscribe<DoorsStatusMessage>(SendDoors);
+            MessageBus.UnSubscribe<RoomEffectMessage>(SendMazeEffects);
+            MessageBus.UnSubscribe<RoomEffectMessage>(SendHeatChamberEffects);
+            MessageBus.UnSubscribe<RoomEffectMessage>(SendControlRoomEffects);
             Subscriber?.UnSubscribe<SectorsMessage>(SendSectorsStatus);
         }
     }

@@ -240,8 +240,9 @@ namespace PubSub
 			convertedSectorsFirstFloor[message.Sectors.Length + 3] = message.MotionSensorWell2;
 
 			// The publish is moved to the main thread because MessageBus subscribers touch Unity
-			// objects. The same array is reused and can be overwritten before the queued job runs.
-			BaseComponents.Singleton.MonoSingleton<UnityMainThread>.Instance.AddJob(() => { MessageBus.Publish(new SectorsStatusMessage(convertedSectorsFirstFloor, ERoomName.Maze1stFloor)); });
+			// objects. The job gets a copy, as the array is reused by the next message.
+			var sectors = convertedSectorsFirstFloor.ToArray();
+			BaseComponents.Singleton.MonoSingleton<UnityMainThread>.Instance.AddJob(() => { MessageBus.Publish(new SectorsStatusMessage(sectors, ERoomName.Maze1stFloor)); });
 		}
 
 		private bool[] convertedSectorsSecondFloor;
@@ -262,7 +263,8 @@ namespace PubSub
 			for (int i = message.Sectors.Length; i < convertedSectorsSecondFloor.Length; i++)
 				convertedSectorsSecondFloor[i] = message.MotionSensors[i - message.Sectors.Length];
 
-			BaseComponents.Singleton.MonoSingleton<UnityMainThread>.Instance.AddJob(() => {MessageBus.Publish(new SectorsStatusMessage(convertedSectorsSecondFloor, ERoomName.Maze2ndFloor)); });
+			var sectors = convertedSectorsSecondFloor.ToArray();
+			BaseComponents.Singleton.MonoSingleton<UnityMainThread>.Instance.AddJob(() => {MessageBus.Publish(new SectorsStatusMessage(sectors, ERoomName.Maze2ndFloor)); });
 		}
 
 #endregion

@@ -119,15 +119,14 @@ namespace PubSub
 			});
 		}
 		
-		/// <summary>
-		/// Only the doors, sectors and temperature handlers are removed here; the room effect
-		/// handlers stay subscribed to MessageBus.
-		/// </summary>
 		protected override void OnDestroy()
 		{
 			base.OnDestroy();
 			
 			MessageBus.UnSubscribe<DoorsStatusMessage>(SendDoors);
+			MessageBus.UnSubscribe<RoomEffectMessage>(SendMazeEffects);
+			MessageBus.UnSubscribe<RoomEffectMessage>(SendHeatChamberEffects);
+			MessageBus.UnSubscribe<RoomEffectMessage>(SendControlRoomEffects);
 			
 			Subscriber?.UnSubscribe<SectorsMessage>(SendSectorsStatus);
 			Subscriber?.UnSubscribe<TemperaturesMessage>(SendTemperatureSensorsData);

@@ -38,7 +38,7 @@ namespace Rooms
 
         private void OnMouseDown()
         {
-            // Zero means no first click is pending; any second click resets it, even a slow one.
+            // Zero means no first click is pending; a click too slow to pair starts a new pair.
             if (clickTime == 0)
             {
                 clickTime = Time.time;
@@ -48,9 +48,12 @@ namespace Rooms
                 if (Time.time - clickTime <= DoubleClickDelay)
                 {
                     OnDoubleClickAction?.Invoke();
+                    clickTime = 0;
                 }
-
-                clickTime = 0;
+                else
+                {
+                    clickTime = Time.time;
+                }
             }
         }
 

@@ -71,12 +71,14 @@ namespace RouteSystem
                         0);
 
                 bool isLast = i == placementSectoresId.Count - 1;
+                // Sectors without a renderer get no arrow, so an arrow points at the next one that has.
+                MeshRenderer next = placementSectoresId.Skip(i + 1).Select(routeSelector.SelectSectorWithId).FirstOrDefault(x => x != null);
 
-                // The last arrow points along the exit direction scaled out; others point at the
-                // next sector's position. Throws if the next sector has no renderer.
-                Vector3 direction = isLast
+                // The last arrow, and one with no such sector after it, points along the exit
+                // direction scaled out; others point at the next sector's position.
+                Vector3 direction = isLast || next == null
                     ? (routeScheme.ExitDirection * 100)
-                    : routeSelector.SelectSectorWithId(placementSectoresId[i + 1]).transform.position;
+                    : next.transform.position;
                 
                 var arrowPlacement = new ArrowPlacement(meshRenderer.transform, placement, direction, isLast);
                 routeArrowPlacements.Add(arrowPlacement);

@@ -88,15 +88,14 @@ namespace RouteSystem
 
                 createdArrow.transform.localPosition = arrow.Position;
                 
-                // The last arrow has no next point to look at, so its ArrowDirection is applied as
-                // Euler angles rather than a target.
+                // The last arrow has no next point to look at, so it faces along its ArrowDirection.
                 if (!arrow.IsLast)
                 {
                     createdArrow.transform.LookAt(arrow.ArrowDirection);
                 }
                 else
                 {
-                    createdArrow.transform.Rotate(arrow.ArrowDirection);
+                    createdArrow.transform.LookAt(createdArrow.transform.position + arrow.ArrowDirection);
                 }
                 
                 float angle = createdArrow.transform.localEulerAngles.x;

@@ -40,13 +40,13 @@ namespace Sectors
                 mesh = GetComponent<MeshRenderer>();
             }
             
-            // .materials returns a copy; only slot 0 is replaced and the array must be assigned
-            // back to take effect.
-            var materials = mesh.materials;
+            // .sharedMaterials returns a copy of the array without copying the materials; only slot
+            // 0 is replaced and the array must be assigned back to take effect.
+            var materials = mesh.sharedMaterials;
             // Throws if the renderer has no material slots.
             materials[0] = material;
             
-            mesh.materials = materials;
+            mesh.sharedMaterials = materials;
 
             foreach (HighlightableObject highlightableObject in highlightableObjects)
             {
@@ -61,10 +61,10 @@ namespace Sectors
                 mesh = GetComponent<MeshRenderer>();
             }
 
-            var materials = mesh.materials;
+            var materials = mesh.sharedMaterials;
             materials[0] = material;
             
-            mesh.materials = materials;
+            mesh.sharedMaterials = materials;
 
             foreach (HighlightableObject highlightableObject in highlightableObjects)
             {

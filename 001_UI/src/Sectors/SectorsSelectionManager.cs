@@ -49,9 +49,8 @@ namespace Sectors
         {
             // Messages for other rooms are ignored, so several managers can share the bus.
             if(message.RoomName != roomName) return;
-            // The array index is the sensor id; it must hold at least as many entries as there are
-            // tracked sectors or it throws. Ids at or beyond that count are never updated.
-            for (int i = 0; i < motionSensorSectors.Count; i++)
+            // The array index is the sensor id; every entry of the array is applied.
+            for (int i = 0; i < message.sectorsIsOn.Length; i++)
             {
                 if (message.sectorsIsOn[i])
                 {

@@ -41,11 +41,11 @@ namespace Drabevex.Network.Adapters
       isConnected = false;
       // ConnectionFailed is raised on every Close, including a deliberate one.
       ConnectionFailed?.Invoke();
-      source.Cancel();
+      source?.Cancel();
       // Waits for the listen loop to finish before closing the port, so Read does not run against
       // a closed port.
-      listenTask.Wait();
-      serialPort.Close();
+      listenTask?.Wait();
+      serialPort?.Close();
     }
 
     public bool IsConnected()
@@ -84,19 +84,21 @@ namespace Drabevex.Network.Adapters
       while (!token.IsCancellationRequested)
       {
         int length;
+        byte[] received;
         try
         {
           length = serialPort.BytesToRead;
+          // A port that is gone reports -1 bytes, so the array cannot be made.
+          received = new byte[length];
+          Array.Resize(ref received, serialPort.Read(received, 0, length));
         }
         catch (Exception)
         {
-          // A failing BytesToRead means the port is gone; Close raises ConnectionFailed, and break
-          // ends the loop.
-          this.Close();
+          // A failing read means the port is gone; Close raises ConnectionFailed, and break ends the
+          // loop. Close waits for this loop to end, so it runs on another thread.
+          Task.Run(this.Close);
           break;
         }
-        var received = new byte[length];
-        serialPort.Read(received, 0, length);
         if(received.Length != 0) Recieved?.Invoke(received);
         // Polls every 100 ms; zero-length reads are not passed on as events.
         await Task.Delay(100);
@@ -122,6 +124,7 @@ namespace Drabevex.Network.Adapters
     }
     public void Dispose()
     {
+      if (isConnected) Close();
       source?.Dispose();
       serialPort?.Dispose();
       listenTask?.Dispose();

@@ -75,20 +75,21 @@ namespace Drabevex.Network.Adapters
 
     public void Close()
     {
-      if (cancellationTokenSource.Token.CanBeCanceled)
+      if (cancellationTokenSource != null && cancellationTokenSource.Token.CanBeCanceled)
       {
         cancellationTokenSource.Cancel();
       }
 
       // Allows up to 500 ms for queued data to be sent before the socket closes.
-      client.Close(500);
+      client?.Close(500);
     }
     public void Reconnect(Action recconnectionCallback)
     {
       if (NetworkHelper.IsTcpHostEnable(IpAddress.ToString(), Port))
       {
-        // Replaces the socket and starts a new receive loop; the old token source is not cancelled
-        // here.
+        // Stops the old receive loop and closes its socket, then opens a new socket with its own loop.
+        cancellationTokenSource?.Cancel();
+        client?.Close();
         OpenSocket();
         StartReceiving();
         // Both run only if the socket actually connected.
@@ -122,28 +123,31 @@ namespace Drabevex.Network.Adapters
     private void StartReceiving()
     {
       cancellationTokenSource = new CancellationTokenSource();
-      // Passes the token only to StartNew; the loop reads the field, so it watches whichever
-      // source is current.
-      Task.Factory.StartNew(Recieve, cancellationTokenSource.Token);
+      // The loop keeps the socket and token of its own start, so a reconnect's loop never shares
+      // them with an older one.
+      var socket = client;
+      var token = cancellationTokenSource.Token;
+      Task.Factory.StartNew(() => Recieve(socket, token), token);
     }
 
-    private void Recieve()
+    private void Recieve(Socket socket, CancellationToken token)
     {
-      while (!cancellationTokenSource.IsCancellationRequested)
+      while (!token.IsCancellationRequested)
       {
-        if (client.Available > 0)
+        if (socket.Available > 0)
         {
           try
           {
             // The buffer matches the bytes already waiting, so Receive returns without blocking.
-            var buffer = new byte[client.Available];
-            client.Receive(buffer);
+            var buffer = new byte[socket.Available];
+            socket.Receive(buffer);
             Recieved?.Invoke(buffer);
           }
           catch (Exception e)
           {
             Console.WriteLine(e.Message);
             // After a receive error the loop ends, and only Reconnect starts a new one.
+            connected = false;
             ConnectionFailed?.Invoke();
             return;
           }

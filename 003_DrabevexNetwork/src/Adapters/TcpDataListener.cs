@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Net;
 using System.Net.Sockets;
@@ -20,7 +21,7 @@ namespace Drabevex.Network.Adapters
         /// Maps each accepted socket to its own token, so a single client's receive loop can be
         /// stopped alone.
         /// </summary>
-        private readonly Dictionary<Socket, CancellationTokenSource> dictionary = new Dictionary<Socket, CancellationTokenSource>();
+        private readonly ConcurrentDictionary<Socket, CancellationTokenSource> dictionary = new ConcurrentDictionary<Socket, CancellationTokenSource>();
 
         public TcpDataListener(int port)
         {
@@ -34,13 +35,13 @@ namespace Drabevex.Network.Adapters
             tcpListener.Start();
             Task.Run(() =>
             {
-                // AcceptSocket blocks, so cancelling only ends this loop after the next client
-                // connects.
+                // AcceptSocket blocks; Dispose stops the listener, which makes it throw and ends this
+                // loop.
                 while (!tokenSource.IsCancellationRequested)
                 {
                     var newSocket = tcpListener.AcceptSocket();
                     var token = new CancellationTokenSource();
-                    dictionary.Add(newSocket,token);
+                    dictionary.TryAdd(newSocket,token);
                     Task.Run(() =>
                     {
                         Recieve(newSocket,token);
@@ -69,7 +70,7 @@ namespace Drabevex.Network.Adapters
                     {
                         dictionary[client].Cancel();
                         client.Close();
-                        dictionary.Remove(client);
+                        dictionary.TryRemove(client, out _);
                     }
                 }
             }
@@ -88,6 +89,13 @@ namespace Drabevex.Network.Adapters
                     socketClient.Receive(buffer);
                     OnDataRecieve?.Invoke(buffer);
                 }
+                else if (socketClient.Poll(0, SelectMode.SelectRead))
+                {
+                    // Readable with nothing to read: the client has closed its end.
+                    dictionary.TryRemove(socketClient, out _);
+                    socketClient.Close();
+                    return;
+                }
                 // Polls every 100 ms instead of blocking, so cancellation is seen within one
                 // interval.
                 Task.Delay(100).Wait();
@@ -98,6 +106,7 @@ namespace Drabevex.Network.Adapters
         public void Dispose()
         {
             tokenSource.Cancel();
+            tcpListener.Stop();
             foreach (var pair in dictionary)
             {
                 pair.Value.Cancel();

@@ -50,9 +50,8 @@ namespace Cameras.Strategy
             // Snaps the pitch to exactly 29, since the last step may pass it.
             camera.eulerAngles = new Vector3(29, camera.eulerAngles.y, camera.eulerAngles.z);
 
-            // This check uses signed differences, so it only continues while the target lies at
-            // greater x and greater z.
-            while (targetVector.x - camera.position.x > 0.1f && targetVector.z - camera.position.z > 0.1f)
+            // Moves on until the camera is within 0.1 of the target on both x and z.
+            while (Mathf.Abs(targetVector.x - camera.position.x) > 0.1f || Mathf.Abs(targetVector.z - camera.position.z) > 0.1f)
             {
                 camera.position = Vector3.MoveTowards(camera.position, targetVector, 1f);
 

@@ -45,9 +45,8 @@ namespace Cameras.Strategy
             // Snaps to exactly 90 degrees, straight down.
             camera.eulerAngles = new Vector3(90, camera.eulerAngles.y, camera.eulerAngles.z);
 
-            // Signed differences: this continues only while the camera is at greater x and greater
-            // z than the focus point.
-            while(camera.position.x - focusingPosition.x > 0.1f && camera.position.z - focusingPosition.z > 0.1f)
+            // Moves on until the camera is within 0.1 of the focus point on both x and z.
+            while(Mathf.Abs(camera.position.x - focusingPosition.x) > 0.1f || Mathf.Abs(camera.position.z - focusingPosition.z) > 0.1f)
             {
                 camera.position = Vector3.MoveTowards(camera.position, target, 1f);
 

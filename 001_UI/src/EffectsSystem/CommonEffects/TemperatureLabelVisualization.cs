@@ -33,8 +33,8 @@ namespace EffectsSystem.CommonEffects
                 label.gameObject.SetActive(isOn);
             if (isOn)
             {
-                // Each show starts a new loop and keeps only the last handle, so two shows in a
-                // row leave an earlier loop running.
+                // Each show stops the loop of an earlier one before it starts its own.
+                if (currentRoutine != null) StopCoroutine(currentRoutine);
                 currentRoutine = StartCoroutine(LookLabelAtCamera());
                 return;
             }

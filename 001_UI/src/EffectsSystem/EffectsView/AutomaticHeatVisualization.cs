@@ -28,7 +28,8 @@ namespace EffectsSystem.EffectsView
 
         private void UpdateTemperatureSensorValue(TemperatureSensorsValueMessage message)
         {
-            currentTemperatureSensorValue = message.HeatChamberTemperature;
+            // Readings come in tenths of a degree, as the labels show them.
+            currentTemperatureSensorValue = message.HeatChamberTemperature * 0.1f;
         }
 
         public override void Enable() => currentRoutine = StartCoroutine(CheckTemperatureRange());

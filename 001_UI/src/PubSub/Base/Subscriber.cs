@@ -1,16 +1,21 @@
 using System;
-using System.Collections.Generic;
+using System.Collections.Concurrent;
 using System.Threading;
 using NetMQ;
 using NetMQ.Sockets;
 using Newtonsoft.Json;
+using UnityEngine;
 
 namespace PubSub.Base
 {
     public class Subscriber : ISubscriber
     {
-        private readonly Dictionary<string, Action<object>> handlers = new Dictionary<string, Action<object>>();
-        private readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
+        private readonly ConcurrentDictionary<string, Action<object>> handlers = new ConcurrentDictionary<string, Action<object>>();
+        private readonly ConcurrentDictionary<string, Type> types = new ConcurrentDictionary<string, Type>();
+        /// <summary>
+        /// Topics waiting for the receive thread, the only thread that uses the socket.
+        /// </summary>
+        private readonly ConcurrentQueue<string> topics = new ConcurrentQueue<string>();
         private readonly SubscriberSocket subSocket;
         private readonly Thread receiveThread;
         private bool isReceiving;
@@ -31,13 +36,13 @@ namespace PubSub.Base
             var key = type.ToString();
             types[key] = type;
 
-            // The socket filter is a prefix match on the type name.
-            subSocket.Subscribe(type.ToString());
+            // The socket filter is a prefix match on the type name; the receive thread sets it.
+            topics.Enqueue(type.ToString());
 
             // Several handlers for one type are chained into one multicast delegate.
             if (!handlers.ContainsKey(key))
             {
-                handlers.Add(key, handler);
+                handlers.TryAdd(key, handler);
             }
             else
             {
@@ -60,8 +65,8 @@ namespace PubSub.Base
         public void Dispose()
         {
             isReceiving = false;
-            // Receive blocks in ReceiveFrameString, so clearing the flag alone does not stop the
-            // thread; it is stopped before its socket is closed.
+            // Receive may be waiting on the socket, so the thread is stopped before its socket is
+            // closed.
             receiveThread.Abort();
             receiveThread.Join();
             if (subSocket != null)
@@ -75,12 +80,22 @@ namespace PubSub.Base
         {
             while (isReceiving)
             {
-                var key = subSocket.ReceiveFrameString();
-                // Reads the topic frame, then the payload frame. A topic with no registered type
-                // throws here.
-                var value = JsonConvert.DeserializeObject(subSocket.ReceiveFrameString(), types[key]);
-                // After every handler is removed the delegate is null, and the call is skipped.
-                handlers[key]?.Invoke(value);
+                try
+                {
+                    while (topics.TryDequeue(out var topic)) subSocket.Subscribe(topic);
+                    // Waits 10 ms at a time, so topics subscribed meanwhile are set soon.
+                    if (!subSocket.TryReceiveFrameString(TimeSpan.FromMilliseconds(10), out var key)) continue;
+                    // Reads the topic frame, then the payload frame. A topic with no registered type
+                    // throws here.
+                    var value = JsonConvert.DeserializeObject(subSocket.ReceiveFrameString(), types[key]);
+                    // After every handler is removed the delegate is null, and the call is skipped.
+                    handlers[key]?.Invoke(value);
+                }
+                catch (Exception e) when (!(e is ThreadAbortException))
+                {
+                    // A message that cannot be read or handled is logged, and receiving goes on.
+                    Debug.LogError($"<b>Receiving error! Error message: </b>{e.Message}");
+                }
             }
         }
     }

@@ -20,6 +20,11 @@ namespace UI.EffectsControl
             MessageBus.Subscriber<RoomDataMessage>(SelectRoomToggles);
         }
 
+        private void OnDestroy()
+        {
+            MessageBus.UnSubscribe<RoomDataMessage>(SelectRoomToggles);
+        }
+
         private void SelectRoomToggles(RoomDataMessage message)
         {
             foreach (EffectToggle toggle in effectToggles)

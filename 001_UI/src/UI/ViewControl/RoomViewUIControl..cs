@@ -44,7 +44,7 @@ namespace UI.ViewControl
         {
             toggleLoader.OnLoad -= InitializeToggles;
             MessageBus.UnSubscribe<RoomDataMessage>(ChangeToggleStatus);
-            toggles.ForEach(x => { x.RemoveAllListeners(); });
+            toggles?.ForEach(x => { x.RemoveAllListeners(); });
         }
     }
 }
