@@ -76,7 +76,7 @@ namespace RouteSystem
 
                 // The last arrow, and one with no such sector after it, points along the exit
                 // direction scaled out; others point at the next sector's position.
-                Vector3 direction = isLast || next == null
+                Vector3 direction = next == null
                     ? (routeScheme.ExitDirection * 100)
                     : next.transform.position;
                 
