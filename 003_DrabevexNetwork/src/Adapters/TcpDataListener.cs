@@ -21,7 +21,7 @@ namespace Drabevex.Network.Adapters
         /// Maps each accepted socket to its own token, so a single client's receive loop can be
         /// stopped alone.
         /// </summary>
-        private readonly ConcurrentDictionary<Socket, CancellationTokenSource> dictionary = new ConcurrentDictionary<Socket, CancellationTokenSource>();
+        private readonly ConcurrentDictionary<Socket, CancellationTokenSource> clientTokens = new ConcurrentDictionary<Socket, CancellationTokenSource>();
 
         public TcpDataListener(int port)
         {
@@ -41,7 +41,7 @@ namespace Drabevex.Network.Adapters
                 {
                     var newSocket = tcpListener.AcceptSocket();
                     var token = new CancellationTokenSource();
-                    dictionary.TryAdd(newSocket,token);
+                    clientTokens.TryAdd(newSocket,token);
                     Task.Run(() =>
                     {
                         Recieve(newSocket,token);
@@ -52,9 +52,9 @@ namespace Drabevex.Network.Adapters
 
         public void Send(byte[] bytes)
         {
-            // Iterates over a copy of the keys, because failed clients are removed from the
-            // dictionary inside this loop.
-            var clients = new List<Socket>(dictionary.Keys);
+            // Iterates over a copy of the keys, because failed clients are removed from
+            // clientTokens inside this loop.
+            var clients = new List<Socket>(clientTokens.Keys);
             foreach (var client in clients)
             {
                 try
@@ -68,9 +68,9 @@ namespace Drabevex.Network.Adapters
                     // errors are just logged.
                     if (client != null && (!client.Connected))
                     {
-                        dictionary[client].Cancel();
+                        clientTokens[client].Cancel();
                         client.Close();
-                        dictionary.TryRemove(client, out _);
+                        clientTokens.TryRemove(client, out _);
                     }
                 }
             }
@@ -92,7 +92,7 @@ namespace Drabevex.Network.Adapters
                 else if (socketClient.Poll(0, SelectMode.SelectRead))
                 {
                     // Readable with nothing to read: the client has closed its end.
-                    dictionary.TryRemove(socketClient, out _);
+                    clientTokens.TryRemove(socketClient, out _);
                     socketClient.Close();
                     return;
                 }
@@ -107,7 +107,7 @@ namespace Drabevex.Network.Adapters
         {
             tokenSource.Cancel();
             tcpListener.Stop();
-            foreach (var pair in dictionary)
+            foreach (var pair in clientTokens)
             {
                 pair.Value.Cancel();
                 pair.Key.Close();
