@@ -116,8 +116,8 @@ namespace BaseComponents
         {
             // Pushes the point offset units further out along the level direction from the center,
             // making the ring wider; y stays at staticY.
-            var distance = (finalVector - new Vector3(centerPoint.x, finalVector.y, centerPoint.z)).normalized;
-            finalVector += distance * offset;
+            var direction = (finalVector - new Vector3(centerPoint.x, finalVector.y, centerPoint.z)).normalized;
+            finalVector += direction * offset;
         }
 
         /// <summary>

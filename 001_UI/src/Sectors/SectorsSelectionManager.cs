@@ -67,28 +67,28 @@ namespace Sectors
 
         public void SelectSector(int id)
         {
-            MotionSensorSectorView r = GetSectorBy(id);
+            MotionSensorSectorView sector = GetSectorBy(id);
             
-            if (r == null)
+            if (sector == null)
             {
                 return;
             }
         
-            r.SetSelected(selectedMaterial);
-            SetViewStateSelected(r);
+            sector.SetSelected(selectedMaterial);
+            SetViewStateSelected(sector);
         }
 
         public void UnselectSector(int id)
         {
-            MotionSensorSectorView r = GetSectorBy(id);
+            MotionSensorSectorView sector = GetSectorBy(id);
             
-            if (r == null)
+            if (sector == null)
             {
                 return;
             }
         
-            r.SetUnselected(unselectedMaterial);
-            SetViewStateUnselected(r);
+            sector.SetUnselected(unselectedMaterial);
+            SetViewStateUnselected(sector);
         }
 
         private void SetViewStateSelected(MotionSensorSectorView sector)

@@ -40,9 +40,9 @@ namespace Cameras.Strategy
             // pitch falls to 29 degrees.
             while (camera.eulerAngles.x > 29)
             {
-                var target = new Vector3(camera.position.x, yPos, camera.position.z);
+                var start = new Vector3(camera.position.x, yPos, camera.position.z);
                 camera.Rotate(new Vector3(-1, 0, 0), swapSpeed);
-                camera.position = Vector3.MoveTowards(target, targetVector, moveSpeed);
+                camera.position = Vector3.MoveTowards(start, targetVector, moveSpeed);
 
                 yield return new WaitForSeconds(0.001f);
             }

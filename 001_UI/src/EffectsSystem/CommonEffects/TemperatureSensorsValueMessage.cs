@@ -25,12 +25,12 @@ namespace EffectsSystem.CommonEffects
         {
             roomTempSensors = temperatureSensors;
             // Find returns the first match, so with duplicate room entries later ones are ignored.
-            var heatChamberTemperature = roomTempSensors.Find(sensor => sensor.RoomName == ERoomName.HeatChamber);
-            var smokeChamberTemperature = roomTempSensors.Find(sensor => sensor.RoomName == ERoomName.Maze);
+            var heatChamberSensor = roomTempSensors.Find(sensor => sensor.RoomName == ERoomName.HeatChamber);
+            var smokeChamberSensor = roomTempSensors.Find(sensor => sensor.RoomName == ERoomName.Maze);
 
             // A missing room reads as 0.
-            HeatChamberTemperature = heatChamberTemperature != null ? heatChamberTemperature.TemperatureValue : 0;
-            SmokeChamberTemperature = smokeChamberTemperature != null ? smokeChamberTemperature.TemperatureValue : 0;
+            HeatChamberTemperature = heatChamberSensor != null ? heatChamberSensor.TemperatureValue : 0;
+            SmokeChamberTemperature = smokeChamberSensor != null ? smokeChamberSensor.TemperatureValue : 0;
         }
     }
 }

@@ -35,10 +35,10 @@ namespace UI.ViewControl
 
             foreach (var spec in storage.RoomViewToggles)
             {
-                RoomToggle cellData = Instantiate(togglePrefab, parent.transform)
+                RoomToggle roomToggle = Instantiate(togglePrefab, parent.transform)
                     .GetComponent<RoomToggle>();
-                cellData.Initialize(toggleGroup, spec.RoomType, spec.ImageSprite, spec.ToggleText);
-                toggles.Add(cellData);
+                roomToggle.Initialize(toggleGroup, spec.RoomType, spec.ImageSprite, spec.ToggleText);
+                toggles.Add(roomToggle);
                 // One toggle is built per frame.
                 yield return null;
             }

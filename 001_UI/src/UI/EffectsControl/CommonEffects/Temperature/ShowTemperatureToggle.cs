@@ -15,17 +15,17 @@ namespace UI.EffectsControl.CommonEffects.Temperature
         private void Awake()
         {
             temperatureToggle = GetComponent<Toggle>();
-            temperatureToggle.onValueChanged.AddListener(SwitchTemperatureSownStatus);
+            temperatureToggle.onValueChanged.AddListener(SwitchTemperatureShownStatus);
         }
 
-        private void SwitchTemperatureSownStatus(bool isOn)
+        private void SwitchTemperatureShownStatus(bool isOn)
         {
             MessageBus.Publish(new ShowTemperatureMessage(isOn));
         }
 
         private void OnDestroy()
         {
-            temperatureToggle.onValueChanged.RemoveListener(SwitchTemperatureSownStatus);
+            temperatureToggle.onValueChanged.RemoveListener(SwitchTemperatureShownStatus);
         }
     }
 }
