@@ -24,14 +24,14 @@ namespace RouteSystem
         
         public List<ArrowPlacement> CalculatePlacements()
         {
-            List<int> placementSectoresId = routeScheme.PlacementSectorsId;
-            Dictionary<int, int> duplicateIds = FindDuplicateSectorsId(placementSectoresId);
+            List<int> placementSectorsId = routeScheme.PlacementSectorsId;
+            Dictionary<int, int> duplicateIds = FindDuplicateSectorsId(placementSectorsId);
             var routeArrowPlacements = new List<ArrowPlacement>();
             var checkedIds = new List<int>();
             
-            for (int i = 0; i < placementSectoresId.Count; i++)
+            for (int i = 0; i < placementSectorsId.Count; i++)
             {
-                int placedId = placementSectoresId[i];
+                int placedId = placementSectorsId[i];
                 MeshRenderer meshRenderer = routeSelector.SelectSectorWithId(placedId);
 
                 if (meshRenderer == null)
@@ -41,38 +41,36 @@ namespace RouteSystem
                 }
 
                 var meshBounds = meshRenderer.bounds;
-                // Named in reverse: minY holds the top and maxY the bottom, so minY - maxY is the
-                // sector's height.
-                float minY = meshBounds.max.y;
-                float maxY = meshBounds.min.y;
+                float maxY = meshBounds.max.y;
+                float minY = meshBounds.min.y;
 
                 // Every id has an entry, so the lookup cannot miss.
-                int duplicatesCount = duplicateIds[placementSectoresId[i]];
+                int duplicatesCount = duplicateIds[placementSectorsId[i]];
                 
                 // Example: height 2 with 3 visits gives 2/4 + 0.06 = 0.56 per step.
-                float space = (float) ((minY - maxY) / (duplicatesCount + 1)) + AdditionalSpaceBetweenArrows;
+                float space = (maxY - minY) / (duplicatesCount + 1) + AdditionalSpaceBetweenArrows;
 
                 // Only ids occurring at least twice are stacked; the nth visit is shifted n steps
                 // down.
                 if (duplicatesCount > 1)
                 {
-                    checkedIds.Add(placementSectoresId[i]);
-                    int checkedDuplicatesCount = checkedIds.FindAll(x => x == placementSectoresId[i]).Count;
+                    checkedIds.Add(placementSectorsId[i]);
+                    int checkedDuplicatesCount = checkedIds.FindAll(x => x == placementSectorsId[i]).Count;
                     space *= checkedDuplicatesCount;
                 }
                 
                 // Offset is taken from half the height, so with height 2 the first of three arrows
                 // sits at 1 - 0.56 = 0.44 and the third at 1 - 1.68 = -0.68.
-                float height = (float) ((minY - maxY) / 2);
+                float height = (maxY - minY) / 2;
                 
                 Vector3 placement =
                     new Vector3(0,
                         height - space ,
                         0);
 
-                bool isLast = i == placementSectoresId.Count - 1;
+                bool isLast = i == placementSectorsId.Count - 1;
                 // Sectors without a renderer get no arrow, so an arrow points at the next one that has.
-                MeshRenderer next = placementSectoresId.Skip(i + 1).Select(routeSelector.SelectSectorWithId).FirstOrDefault(x => x != null);
+                MeshRenderer next = placementSectorsId.Skip(i + 1).Select(routeSelector.SelectSectorWithId).FirstOrDefault(x => x != null);
 
                 // The last arrow, and one with no such sector after it, points along the exit
                 // direction scaled out; others point at the next sector's position.
@@ -80,8 +78,7 @@ namespace RouteSystem
                     ? (routeScheme.ExitDirection * 100)
                     : next.transform.position;
                 
-                var arrowPlacement = new ArrowPlacement(meshRenderer.transform, placement, direction, isLast);
-                routeArrowPlacements.Add(arrowPlacement);
+                routeArrowPlacements.Add(new ArrowPlacement(meshRenderer.transform, placement, direction, isLast));
             }
             
             return routeArrowPlacements;
