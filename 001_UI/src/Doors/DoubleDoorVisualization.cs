@@ -60,8 +60,7 @@ namespace Doors
             CurrentMaterial = closedMaterial;
             SetMaterialsToCurrent();
 
-            Vector3 targetAngle = Vector3.zero;
-            RotateDoors(targetAngle);
+            RotateDoors(Vector3.zero);
         }
 
         private void SetMaterialsToCurrent()

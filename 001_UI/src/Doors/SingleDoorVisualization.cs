@@ -47,8 +47,7 @@ namespace Doors
             CurrentMaterial = closedMaterial;
             SetMaterialsToCurrent();
             // Closing returns exactly to the angles recorded in Awake.
-            Vector3 targetAngle = Vector3.zero;
-            RotateDoors(targetAngle);
+            RotateDoors(Vector3.zero);
         }
 
         private void SetMaterialsToCurrent()

@@ -90,7 +90,7 @@ namespace PubSub
             Subscriber?.UnSubscribe<CheckConnectionMessage>(TryConnect);
             
             ((Subscriber)Subscriber)?.Dispose();
-            ((Publisher)Publisher)?.Dispose();
+            Publisher?.Dispose();
             
             AsyncIO.ForceDotNet.Unforce();
             

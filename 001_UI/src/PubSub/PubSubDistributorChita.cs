@@ -91,8 +91,8 @@ namespace PubSub
         private void SendTemperatureSensorsData(object obj)
         {
             var message = (TemperaturesMessage)obj;
-            UnityMainThread.Instance.AddJob(() => { MessageBus.Publish(new TemperatureSensorsValueMessage((float)message.HeatChamberTemperature,
-                (float)message.LabirynthTemperature)); });
+            UnityMainThread.Instance.AddJob(() => { MessageBus.Publish(new TemperatureSensorsValueMessage(message.HeatChamberTemperature,
+                message.LabirynthTemperature)); });
         }
         
          // Отправляем сообщения в другую сцену

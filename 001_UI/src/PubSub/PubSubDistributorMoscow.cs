@@ -107,8 +107,8 @@ namespace PubSub
         {
             TemperaturesMessage message =  (TemperaturesMessage)obj;
             
-            // Both temperatures are cast to float and sent as heat chamber then maze.
-            UnityMainThread.Instance.AddJob(() => { MessageBus.Publish(new TemperatureSensorsValueMessage((float)message.HeatChamberTemperature, (float)message.LabirynthTemperature)); });
+            // Both temperatures are sent as heat chamber then maze.
+            UnityMainThread.Instance.AddJob(() => { MessageBus.Publish(new TemperatureSensorsValueMessage(message.HeatChamberTemperature, message.LabirynthTemperature)); });
         }
 
         private void SendDoors(DoorsStatusMessage obj)

@@ -156,13 +156,11 @@ namespace PubSub
 
 			var effectsStatusGetter = new EffectsStatusGetter(message.Effects);
 
-			var gasStorageRoomMessage = new GasStorageRoomMessage
+			Publisher.Publish(new GasStorageRoomMessage
 			{
 				GasStorageValve = false,
 				GasStorageVentOut = effectsStatusGetter.GetEffectStatus(EEffectType.VentilationFast)
-			};
-
-			Publisher.Publish(gasStorageRoomMessage);
+			});
 		}
 
 		private void SendControlRoomEffects(RoomEffectMessage message)
@@ -186,18 +184,16 @@ namespace PubSub
 
 			var effectsStatusGetter = new EffectsStatusGetter(message.Effects);
 
-			var pumpRoomMessage = new PumpRoomMessage()
+			Publisher.Publish(new PumpRoomMessage()
 			{
 				PumpVent = effectsStatusGetter.GetEffectStatus(EEffectType.VentilationSlow),
 				PumpLight = effectsStatusGetter.GetEffectStatus(EEffectType.Light),
 				PumpVentOut = effectsStatusGetter.GetEffectStatus(EEffectType.VentilationFast),
 				Сompressor = effectsStatusGetter.GetEffectStatus(EEffectType.Compressor),
-			};
-			
-			Publisher.Publish(pumpRoomMessage);
+			});
 
 			// The valve order is fixed as Leak1 to Leak4; the receiver reads them by index.
-			var plumpHolesMessage = new PumpValvesMessage()
+			Publisher.Publish(new PumpValvesMessage()
 			{
 				Valves = new[]
 				{
@@ -206,9 +202,7 @@ namespace PubSub
 					effectsStatusGetter.GetEffectStatus(EEffectType.Leak3),
 					effectsStatusGetter.GetEffectStatus(EEffectType.Leak4),
 				}
-			};
-
-			Publisher.Publish(plumpHolesMessage);
+			});
 		}
 
 #region Sectors

@@ -17,8 +17,8 @@ namespace EffectsSystem.EffectsView
         /// <summary>
         /// The open pose is identity rotation, not the pose the tubes had in the scene.
         /// </summary>
-        private Quaternion leftTubeStartRotation = Quaternion.Euler(0, 0, 0);
-        private Quaternion rightTubeStartRotation = Quaternion.Euler(0, 0, 0);
+        private Quaternion leftTubeStartRotation = Quaternion.identity;
+        private Quaternion rightTubeStartRotation = Quaternion.identity;
         private Coroutine currentRoutine;
 
         public override void Disable()
